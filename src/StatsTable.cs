@@ -839,7 +839,7 @@ public class StatsTable : MonoBehaviour {
 		} else if (rowNum == 13) {
 			amt = 0;
 		} else if (rowNum == 14) {
-			amt = ((double)GameManager.Instance.iap3xComboBonus * (double)GameManager.Instance.iap3xBlueprintBonus);
+			amt = ((double)GameManager.Instance.iap3xComboBonus * (double)GameManager.Instance.iap3xBlueprintBonusDouble);
 		}
 
 		return amt;
