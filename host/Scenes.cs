@@ -1,0 +1,378 @@
+// The two scenes as the editor would have saved them: objects, their scripts and the wired fields.
+// Art is a blank placeholder; plain UI fields left empty by the wiring below are filled generically.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Object = UnityEngine.Object;
+
+public static class Scenes
+{
+    static readonly Assembly Game = typeof(IntroManager).Assembly;
+    static readonly Type[] Intro = { typeof(IntroManager), typeof(LoginManager), typeof(DataManager), typeof(CloudLoadManager), typeof(AppsFlyerManager) };
+    static List<GameObject> made;
+    // The prefab assets of the scenes (not on the screen).
+    internal static readonly HashSet<GameObject> prefabs = new HashSet<GameObject>();
+
+    public static void Register()
+    {
+        SceneManager.AddScene("IntroScene", BuildIntro);
+        SceneManager.AddScene("GameScene", BuildGame);
+    }
+
+    // ---- helpers ----
+
+    // parent: a GameObject or Component, or null for a root object.
+    static GameObject Obj(string name, object parent, params Type[] types)
+    {
+        GameObject go = new GameObject(name, types);
+        if (parent != null) go.transform.SetParent(parent is GameObject g ? g.transform : ((Component)parent).transform, false);
+        made.Add(go);
+        return go;
+    }
+
+    static T Add<T>(object parent = null, string name = null, params Type[] more) where T : Component
+    {
+        return (T)Obj(name ?? typeof(T).Name, parent, new[] { typeof(T) }.Concat(more).ToArray()).GetComponent(typeof(T));
+    }
+
+    static GameObject Hide(GameObject go) { go.SetActive(false); return go; }
+    static GameObject Hide(Component c) { return Hide(c.gameObject); }
+
+    // A prefab: filled, then taken out of the scene (Instantiate makes the live copies).
+    static GameObject Prefab(GameObject go)
+    {
+        foreach (MonoBehaviour mb in go.GetComponentsInChildren<MonoBehaviour>(true)) Fill(mb);
+        PlayerLoop.MakeAsset(go);
+        prefabs.Add(go);
+        return go;
+    }
+
+    static void Buy(GameObject button, string productId)
+    {
+        button.GetComponent<Button>().onClick.AddListener(() => IAPManagerMobile.Instance.clickedBuyProductButton(productId));
+    }
+
+    /// <summary>Fills the plain UI fields still empty: a child object with the component, blank art.</summary>
+    static T Fill<T>(T c, bool listsOnly = false) where T : MonoBehaviour
+    {
+        foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
+        {
+            if (f.IsDefined(typeof(NonSerializedAttribute)) || f.DeclaringType.Assembly != Game) continue;
+            object v = f.GetValue(c);
+            Type t = f.FieldType;
+            if (v is Object o ? o != null : v != null) continue;
+            if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(c, Activator.CreateInstance(t));
+            else if (listsOnly) continue;
+            else if (t == typeof(string)) f.SetValue(c, "");
+            else if (t == typeof(GameObject)) f.SetValue(c, Obj(f.Name, c, typeof(Image), typeof(Button)));
+            else if (t == typeof(Button)) f.SetValue(c, Obj(f.Name, c, typeof(Image), t).GetComponent(t));
+            else if (t == typeof(Text) || t == typeof(Image) || t == typeof(Slider) || t == typeof(InputField)) f.SetValue(c, Obj(f.Name, c, t).GetComponent(t));
+            else if (t == typeof(Sprite)) f.SetValue(c, Sprite.Create(f.Name));
+            else if (t == typeof(AudioClip)) f.SetValue(c, AudioClip.Create(f.Name, 1f));
+            else if (t == typeof(Font)) f.SetValue(c, new Font(f.Name));
+        }
+        return c;
+    }
+
+    static void FillAll()
+    {
+        for (int i = 0; i < made.Count; i++)
+            foreach (MonoBehaviour mb in made[i].GetComponents<MonoBehaviour>()) Fill(mb);
+    }
+
+    // ---- IntroScene ----
+
+    static void BuildIntro()
+    {
+        made = new List<GameObject>();
+        IntroManager intro = Add<IntroManager>();
+        intro.loadingText = Add<Text>(intro, "LoadingText");
+        intro.progressBar = Add<Slider>(intro, "ProgressBar");
+        foreach (Type t in Intro.Skip(1)) Obj(t.Name, null, t);
+        FillAll();
+    }
+
+    // ---- GameScene data, worked out from the scripts ----
+
+    // Techs 1-30: title | maxLevel | initialCost | costMult (TechCell: cost = initialCost * costMult^(level-1)) |
+    // stat1 sign | stat1 % a level | stat1 text (its StatsTable row of 1-14, the flat extra of rows 0/4, what
+    // the code does with it, else its own row 0/4 rate) | stat2 % a level of StatsTable row 0 (D: all heroes
+    // DPS) or row 4 (H: all heroes HP), as Hero.getActDps/getActMaxHp count them.
+    static readonly string[] Techs = {
+        "Power Core|100|100|1.5|+|50|DPS|5D", "Life Core|100|100|1.5|+|50|max HP|5H",
+        "Sharp Edges|50|100|1.5|+|10|critical hit damage|5D", "Bulwark|20|100|1.5|+|0.5|block chance|7D",
+        "Whetstone|100|100|1.5|+|7|DPS|7D", "War Forge|100|100|1.5|+|10|DPS|10D",
+        "Iron Skin|100|100|1.5|+|10|max HP|10H", "Lucky Coin|20|100|1.5|+|0.5|double gold chance|7D",
+        "Treasure Map|25|100|1.5|+|1|chest drop chance|15H", "Meditation|25|100|1.5|+|1|mana regen|7D",
+        "Swift Boots|25|100|1.5|+|1|movement speed|5H", "Thick Hide|25|100|1.5|-|1|damage taken|7H",
+        "Quick Hands|25|100|1.5|+|1|attack speed|7H", "Focus Charm|25|100|1.5|-|1|skill cooldown|7H",
+        "Architect|50|100|1.5|+|5|blueprints|7D", "Gold Sense|50|100|1.5|+|25|gold drop|5H",
+        "Deep Pockets|50|100|1.5|+|10|chest gold|5H", "Eagle Eye|20|100|1.5|+|0.5|critical hit chance|7H",
+        "Battle Drills|100|100|1.5|+|5|DPS|5D", "Field Medic|100|100|1.5|+|7|max HP|7H",
+        "Siege Works|100|100|1.5|+|10|DPS|10D", "Time Anchor|40|100|1.5|+|1|partial prestige wave|7D",
+        "Tactics|100|100|1.5|+|7|DPS|7D", "Fortify|100|100|1.5|+|7|max HP|7H",
+        "Greed|20|100|1.5|+|0.25|evil chest chance|10D", "Vitality|100|100|1.5|+|10|max HP|10H",
+        "Mastery|10|500|2|+|1|to each DPS tech|5D", "Endurance|10|500|2|+|1|to each HP tech|5H",
+        "Regeneration|100|100|1.5|+|10|max HP|10H", "Ascension|10|500|2|+|105|DPS/HP|10D",
+    };
+
+    // Badges 1-23: the per-level texts of BadgeManager.updateSelectedPanel.
+    static readonly string[] Badges = {
+        "+250% DPS/HP", "+2% scraps", "+50% blueprints", "+25% skillpoints", "+1 commander exp", "+25% commander bonus",
+        "+250% gold drop", "+2% rarer equip chance", "-3% damage taken", "+2% block chance", "+2 equip power",
+        "-3% tech upgrade cost", "+3% skill duration", "+1 kill exp", "+2% stack of pages chance", "+2% attack speed",
+        "+2% movement speed", "+1 daily mission gems", "+1 max equip tier", "+10% weapon/shield boost",
+        "-3% minigame required wave", "+10% minigame rewards", "+1 pages in stack of pages",
+    };
+
+    // Heroes 1-35, melee / range / mage in turn (hero12 and hero15 are the mages whose skill 2 is placed).
+    static readonly string[] Heroes = ("Knight,Archer,Wizard,Paladin,Ranger,Sorcerer,Barbarian,Hunter,Cleric,Samurai,Gunner,Druid," +
+        "Viking,Sniper,Pyromancer,Gladiator,Crossbowman,Necromancer,Templar,Scout,Shaman,Berserker,Slinger,Warlock,Guardian," +
+        "Musketeer,Enchanter,Warlord,Bowmaster,Archmage,Champion,Deadeye,Oracle,Titan,Stormcaller").Split(',');
+
+    static readonly string[] CommNames = { "Private", "Corporal", "Sergeant", "Lieutenant", "Captain", "Major", "Colonel", "General" };
+    static readonly string[] Products = { "gems1", "gems2", "gems3", "gems4", "gems5" };
+
+    // ---- GameScene ----
+
+    static void BuildGame()
+    {
+        made = new List<GameObject>();
+        prefabs.Clear();
+        Add<GameManager>();
+        UIManager ui = Add<UIManager>();
+        Add<AchievementManager>(); Add<AcademiaManager>();
+        NotificationsMenu notifs = Add<NotificationsMenu>();
+        Add<IAPManagerMobile>(); Add<IAPManagerKong>(); Add<TapjoyManager>();
+        Add<SoundManager>(null, null, typeof(AudioSource));
+        MusicManager music = Add<MusicManager>(null, null, typeof(AudioSource));
+        music.listMusic = Enumerable.Range(1, 3).Select(i => AudioClip.Create("Song " + i, 120f)).ToList();
+        music.listNames = music.listMusic.Select(c => c.name).ToList();
+
+        // UI: maps, pools, icons, panels
+        ui.blackbg = Hide(Obj("BlackBg", ui, typeof(Image), typeof(Button)));
+        ui.commNotifIcon = Hide(Obj("CommNotifIcon", ui, typeof(Image)));
+        ui.prestigeWhiteBg = Hide(Obj("PrestigeWhiteBg", ui, typeof(Image)));
+        ui.heroMenuButton = Add<Button>(ui, "HeroMenuButton", typeof(Image));
+        ui.listMaps = Enumerable.Range(1, 8).Select(i => i == 1 ? Obj("Map " + i, null) : Hide(Obj("Map " + i, null))).ToList();
+        ui.commIcons = CommNames.Select(n => Sprite.Create(n)).ToList();
+        ui.commIconNames = CommNames.ToList();
+        ui.particlesParent = Obj("Particles", null);
+        ui.particlesDustPoof = Prefab(Obj("DustPoof", null, typeof(ParticleSystem)));
+        ui.commExpTextPrefab = Prefab(Obj("CommExpText", null, typeof(Text), typeof(CommanderExpText)));
+        GameObject pools = Obj("Pools", null);
+        ui.poolGoldText = Pool(pools, 15, "GoldText", typeof(Text), typeof(CoinDropText));
+        ui.poolGoldDropParticles = Pool(pools, 10, "GoldParticles", typeof(ParticleSystem), typeof(ObjPoolParticles));
+        ui.poolChestDropParticles = Pool(pools, 5, "ChestParticles", typeof(ParticleSystem), typeof(ObjPoolParticles));
+        ui.poolCoinDrops = Pool(pools, 30, "CoinDrop", typeof(CoinDrop));
+        ui.poolGoldChests = Pool(pools, 10, "GoldChest", typeof(GoldChest));
+        ui.poolEnemyHealthBars = Pool(pools, 12, "EnemyHealthBar", typeof(Slider), typeof(EnemyHealthBar));
+        foreach (GameObject drop in ui.poolCoinDrops.Concat(ui.poolGoldChests))
+            Obj("Sprite", Obj("Anim", drop.transform, typeof(Animator)).transform, typeof(SpriteRenderer));
+
+        notifs.notifPrefab = Prefab(Obj("Notification", null, typeof(Image), typeof(Notification)));
+
+        BuildHeroes();
+        BuildEnemies();
+
+        TheUnderground under = Add<TheUnderground>();
+        under.mapHell = Hide(Obj("Map Hell", null));
+        PirateRaid raid = Add<PirateRaid>();
+        raid.mapDocks = Hide(Obj("Map Docks", null));
+        Add<Floor>(null, null, typeof(BoxCollider2D));
+        Add<SelectedHeroCircle>(null, null, typeof(SpriteRenderer));
+        Add<CommanderMenu>(); Add<EnemyOverviewMenu>();
+
+        // Popups start hidden, behind UIManager.blackbg.
+        ui.selectedHeroMenu = Hide(Add<SelectedHeroMenu>());
+        ui.updateCommPanel = Hide(Add<CommUpdateMenu>());
+        HeroSkinsPanel skins = Fill(Add<HeroSkinsPanel>());
+        Buy(skins.epicButton, "epicskins");
+        ui.heroSkinsPanel = Hide(skins);
+        CloudSavePanel cloud = Add<CloudSavePanel>();
+        cloud.blackBg = Hide(Obj("blackBg", cloud, typeof(Image)));
+        cloud.invalidAccPanel = Hide(Obj("invalidAccPanel", cloud, typeof(Image), typeof(Button)));
+        ui.popupPanels = new List<GameObject> { ui.updateCommPanel, ui.heroSkinsPanel, Hide(cloud), Hide(Add<PrestigePanel>()), Hide(Add<CombatStylePanel>()) };
+        foreach (MonoBehaviour game in new MonoBehaviour[] { under, raid })
+            foreach (string panel in new[] { "pregamePanel", "endgamePanel" })
+            {
+                GameObject p = Hide(Obj(panel, game, typeof(Image)));
+                game.GetType().GetField(panel).SetValue(game, p);
+                ui.popupPanels.Add(p);
+            }
+
+        // Header tabs: the parent's first half are the tab buttons, the second half their pages.
+        GameObject header = Obj("HeaderMenu", null);
+        string[] tabs = { "Techs", "Badges", "Skills", "Stats", "Shop", "Settings" };
+        foreach (string tab in tabs) Obj("Tab " + tab, header, typeof(Image), typeof(Button), typeof(ButtonHeaderMenu));
+        Transform[] pages = tabs.Select((tab, i) => (i == 0 ? Obj("Page " + tab, header) : Hide(Obj("Page " + tab, header))).transform).ToArray();
+        BuildTechs(pages[0], ui);
+        BuildBadges(pages[1], ui);
+        BuildSkillTree(pages[2]);
+        StatsTable stats = Fill(Add<StatsTable>(pages[3]), true);
+        for (int r = 0; r < 15; r++)
+        {
+            GameObject row = Obj("Row " + r, stats);
+            for (int col = 0; col < 9; col++) Obj("Col " + col, row.transform, typeof(Text));
+            stats.listStatsCells.Add(row);
+        }
+        Add<MinigamesTable>(pages[3]); Add<ArtifactsTable>(pages[3]);
+        BuildShop(pages[4]);
+        Add<SettingsManager>(pages[5]); Add<InitSettingsPanel>(pages[5]);
+
+        // Every other script of the game on its own object.
+        HashSet<Type> present = new HashSet<Type>(made.SelectMany(g => g.GetComponents<MonoBehaviour>()).Select(c => c.GetType()).Concat(Intro));
+        foreach (Type t in Game.GetTypes().Where(t => typeof(MonoBehaviour).IsAssignableFrom(t) && !t.IsAbstract && !present.Contains(t)))
+            Obj(t.Name, null, t);
+        FillAll();
+    }
+
+    static List<GameObject> Pool(GameObject parent, int n, string name, params Type[] types)
+    {
+        return Enumerable.Range(0, n).Select(i => Hide(Obj(name, parent.transform, types))).ToList();
+    }
+
+    static void BuildHeroes()
+    {
+        HeroManager hm = Fill(Add<HeroManager>(), true);
+        GameObject projectile = Prefab(Obj("Projectile", null, typeof(SpriteRenderer), typeof(Projectile)));
+        GameObject effect = Prefab(Obj("SkillEffect", null, typeof(ParticleSystem), typeof(SkillParticlesFollow)));
+        SkillFireCoat fireCoat = Prefab(Obj("FireCoat", null, typeof(ParticleSystem), typeof(SkillFireCoat))).GetComponent<SkillFireCoat>();
+        SkillToxicFumes fumes = Prefab(Obj("ToxicFumes", null, typeof(ParticleSystem), typeof(SkillToxicFumes))).GetComponent<SkillToxicFumes>();
+        GameObject bars = Obj("HeroBars", null);
+        for (int i = 0; i < Heroes.Length; i++)
+        {
+            Hero h = Add<Hero>(null, Heroes[i], typeof(BoxCollider2D));
+            h.heroName = Heroes[i];
+            h.heroType = i % 3;
+            h.tier = i + 1;
+            h.baseDps = Math.Round(20 * Math.Pow(1.5, i));
+            h.transform.position = new Vector3(new[] { 0, -1.5f, 1.5f, -1.5f, 1.5f }[i % 5], new[] { 3.5f, 5, 5, 2, 2 }[i % 5], 0);
+            h.healthBar = Hide(Obj(h.heroName + " HP", bars, typeof(Slider), typeof(HeroHealthBar))).GetComponent<HeroHealthBar>();
+            h.manaBar = Hide(Obj(h.heroName + " Mana", bars, typeof(Slider), typeof(HeroManaBar))).GetComponent<HeroManaBar>();
+            h.healthBar.thisHero = h.manaBar.thisHero = h;
+            h.projectilePrefab = projectile;
+            h.skillEffectPrefab = effect;
+            h.fireCoatPrefab = fireCoat;
+            h.toxicFumesPrefab = fumes;
+            hm.skinList1.Add(Obj("Skin Normal", h, typeof(SpriteRenderer), typeof(Animator)));
+            hm.skinList2.Add(Hide(Obj("Skin Rare", h, typeof(SpriteRenderer), typeof(Animator))));
+            hm.skinList3.Add(Hide(Obj("Skin Epic", h, typeof(SpriteRenderer), typeof(Animator))));
+            hm.heroList.Add(h);
+            typeof(HeroManager).GetField("hero" + (i + 1)).SetValue(hm, h);
+        }
+    }
+
+    static Enemy EnemyPrefab(string name, int type)
+    {
+        Enemy e = Add<Enemy>(null, name);
+        e.type = type;
+        e.spriteRender0 = Add<SpriteRenderer>(e, "Sprite");
+        Prefab(e.gameObject);
+        return e;
+    }
+
+    static void BuildEnemies()
+    {
+        EnemyManager em = Add<EnemyManager>();
+        em.enemyParent = Obj("Enemies", null);
+        foreach (string kind in new[] { "orc", "bandit", "crystal", "cyclops", "eskimo", "mayan", "zombie" })
+            typeof(EnemyManager).GetField(kind + "SpawnList").SetValue(em, new List<Enemy> { EnemyPrefab(kind + " A", 0), EnemyPrefab(kind + " B", 1) });
+        em.orcBossList = new List<Enemy> { EnemyPrefab("orc boss A", 0), EnemyPrefab("orc boss B", 1) };
+        em.evilChest = EnemyPrefab("evil chest", 0);
+        em.hellBossMelee = EnemyPrefab("hell boss melee", 0);
+        em.hellBossRange = EnemyPrefab("hell boss range", 1);
+        em.hellBossMage = EnemyPrefab("hell boss mage", 2);
+        em.pirateList = new List<Enemy> { EnemyPrefab("pirate A", 0), EnemyPrefab("pirate B", 1) };
+    }
+
+    static void BuildTechs(Transform page, UIManager ui)
+    {
+        TechManager tm = Fill(Add<TechManager>(page), true);
+        tm.tableContent = Obj("TableContent", tm);
+        tm.newTechPanel = Hide(Obj("NewTechPanel", tm, typeof(Image)));
+        ui.popupPanels.Add(tm.newTechPanel);
+        for (int i = 0; i < Techs.Length; i++)
+        {
+            string[] d = Techs[i].Split('|');
+            TechCell c = Add<TechCell>(tm.tableContent, "Tech " + (i + 1));
+            c.techId = i + 1;
+            c.maxLevel = int.Parse(d[1]);
+            c.initialCost = double.Parse(d[2], System.Globalization.CultureInfo.InvariantCulture);
+            c.costMult = float.Parse(d[3], System.Globalization.CultureInfo.InvariantCulture);
+            c.stat1PlusMinus = d[4];
+            c.stat1Amt = float.Parse(d[5], System.Globalization.CultureInfo.InvariantCulture);
+            c.stat1Desc = d[6];
+            c.stat2Amt = int.Parse(d[7].TrimEnd('D', 'H'));
+            c.stat2Desc = d[7].EndsWith("D") ? "all heroes DPS" : "all heroes HP";
+            c.titleText = Add<Text>(c, "titleText");
+            c.titleText.text = d[0];
+            tm.listTechCells.Add(c.gameObject);
+            tm.listTechSprites.Add(Sprite.Create(d[0]));
+        }
+    }
+
+    static void BuildBadges(Transform page, UIManager ui)
+    {
+        BadgeManager bm = Fill(Add<BadgeManager>(page), true);
+        bm.tableContent = Obj("TableContent", bm);
+        bm.newTechPanel = Hide(Obj("NewBadgePanel", bm, typeof(Image)));
+        ui.popupPanels.Add(bm.newTechPanel);
+        for (int i = 0; i < Badges.Length; i++)
+        {
+            BadgeCell c = Add<BadgeCell>(bm.tableContent, "Badge " + (i + 1));
+            c.badgeId = i + 1;
+            string what = Badges[i].Substring(Badges[i].IndexOf(' ') + 1);
+            c.titleText = Add<Text>(c, "titleText");
+            c.titleText.text = char.ToUpper(what[0]) + what.Substring(1);
+            c.descText = Add<Text>(c, "descText");
+            c.descText.text = Badges[i] + " per level";
+            c.icon = Add<Image>(c, "icon");
+            c.icon.sprite = Sprite.Create(c.titleText.text);
+            bm.listTechCells.Add(c.gameObject);
+        }
+    }
+
+    // The 22 skills in SkillTreeManager.Start's order: ALL 0-6, MELEE 7-11, RANGE 12-16, MAGE 17-21.
+    // The first of each group is a root (previousSkill = itself), the others follow the one before.
+    static void BuildSkillTree(Transform page)
+    {
+        SkillTreeManager stm = Fill(Add<SkillTreeManager>(page), true);
+        stm.selectedBg = Hide(Obj("SelectedBg", stm, typeof(Image)));
+        for (int i = 0; i < 22; i++)
+        {
+            SkillTreeSkill s = Add<SkillTreeSkill>(stm, "Skill " + i, typeof(Image), typeof(Button));
+            Add<Image>(s, "Icon").sprite = Sprite.Create("Skill " + i);
+            Add<Text>(Obj("LevelPanel", s, typeof(Image)).transform, "Level");
+            s.previousSkill = i == 0 || i == 7 || i == 12 || i == 17 ? s : stm.skillTreeList[i - 1];
+            stm.skillTreeList.Add(s);
+        }
+    }
+
+    // The shop's premium and gem-pack buttons buy through the app store.
+    static void BuildShop(Transform page)
+    {
+        IAPPanelPremiums prem = Add<IAPPanelPremiums>(page);
+        prem.mobileView = Obj("mobileView", prem);
+        prem.kongView = Obj("kongView", prem);
+        prem.gameSpeedKong = Obj("gameSpeedKong", prem.kongView, typeof(Image), typeof(Button));
+        prem.emeraldsKong = Obj("emeraldsKong", prem.kongView, typeof(Image), typeof(Button));
+        string[] buttons = { "speed2xButton", "emeralds3xButton", "skipAdsButton", "x2AdsRewardButton" };
+        string[] ids = { "idlehd.2xspeed", "3xemeralds", "skipads", "2xadrewards" };
+        for (int i = 0; i < ids.Length; i++)
+        {
+            GameObject b = Obj(buttons[i], prem.mobileView, typeof(Image), typeof(Button));
+            typeof(IAPPanelPremiums).GetField(buttons[i]).SetValue(prem, b);
+            Buy(b, ids[i]);
+        }
+        IAPPanelGems gems = Add<IAPPanelGems>(page);
+        Fill(gems);
+        foreach (string id in Products)
+            Buy(Obj("Gem Pack " + id, gems.mobileView, typeof(Image), typeof(Button)), id);
+        Add<IAPPanelBoosts>(page); Add<IAPPanelResources>(page);
+    }
+}
