@@ -1,6 +1,7 @@
 // The typed commands of the start (README): each line a player's action on the running game.
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
@@ -107,6 +108,13 @@ public static class Commands
             else throw new CommandError(c.GetType().Name + "." + name + " needs " + ps.Length + " argument(s)");
         }
         Open(c);
+        // A handler with a button (the shown one, of several) is reached by pressing it.
+        List<Button> wired;
+        if (Scenes.wired.TryGetValue((c, name, values.Length == 1 ? values[0] as Component : null), out wired))
+        {
+            Press((wired.FirstOrDefault(b => b.gameObject.activeInHierarchy) ?? wired[0]).gameObject, w[0]);
+            return;
+        }
         m.Invoke(m.IsStatic ? null : c, values);
         PlayerLoop.Step();
     }

@@ -56,6 +56,54 @@ public static class Scenes
         button.GetComponent<Button>().onClick.AddListener(() => IAPManagerMobile.Instance.clickedBuyProductButton(productId));
     }
 
+    // The buttons a scene wires to a handler, by (component, method, argument): a typed click of that
+    // handler presses its button, so a hidden or disabled button does nothing.
+    internal static readonly Dictionary<(Component, string, Component), List<Button>> wired = new Dictionary<(Component, string, Component), List<Button>>();
+
+    static void Wire(GameObject button, Component target, string method, Component arg = null)
+    {
+        Button b = button.GetComponent<Button>();
+        MethodInfo m = target.GetType().GetMethod(method);
+        b.onClick.AddListener(() => m.Invoke(target, arg == null ? null : new object[] { arg }));
+        if (!wired.ContainsKey((target, method, arg))) wired[(target, method, arg)] = new List<Button>();
+        wired[(target, method, arg)].Add(b);
+    }
+
+    // Type.buttonField>method: the buttons that each panel enables only while the action is allowed.
+    static readonly string[] Buttons = {
+        "TechManager.newTechButton>clickedPurchaseButton", "TechManager.selUpgButton>clickedSelectedUpgradeButton",
+        "BadgeManager.newTechButton>clickedPurchaseButton", "BadgeManager.selUpgButton>clickedSelectedUpgradeButton",
+        "SkillTreeManager.upgButton>clickedUpgradeButton", "HeroSkinsPanel.rareButton>clickedBuyRare",
+        "IAPPanelBoosts.x3ComboButton>clicked3xComboButton", "IAPPanelBoosts.x3DpsHpButton>clicked3xDpsHpButton",
+        "IAPPanelBoosts.x3GoldButton>clicked3xGoldButton", "IAPPanelBoosts.x3BlueprintButton>clicked3xBlueprintButton",
+        "IAPPanelBoosts.celestEquipButton>clickedCelestEquipButton",
+        "IAPPanelResources.gold5kButton>clicked5kGoldButton", "IAPPanelResources.gold25kButton>clicked25kGoldButton",
+        "IAPPanelResources.blueprint3xButton>clicked3xBlueprintsButton", "IAPPanelResources.blueprint15xButton>clicked15xBlueprintsButton",
+        "IAPPanelResources.scraps15kButton>clicked15kScrapsButton", "IAPPanelResources.scraps75kButton>clicked75kScrapsButton",
+        "IAPPanelResources.skillpoint3xButton>clicked3xSkillpointsButton", "IAPPanelResources.skillpoint15xButton>clicked15xSkillpointsButton",
+        "IAPPanelResources.emerald25xButton>clicked25xEmeraldsButton", "IAPPanelResources.emerald125xButton>clicked125xEmeraldsButton",
+        "TheUnderground.playButton>clickedPlayButton", "TheUnderground.replayButton>clickedReplayButton",
+        "PirateRaid.playButton>clickedPlayButton", "PirateRaid.replayButton>clickedReplayButton",
+        "CloudSavePanel.createAccButton>clickedCreateButton", "CloudSavePanel.loadAccButton>clickedLoadButton",
+        "SelectedHeroMenu.castButton1>clickedCastButton1", "SelectedHeroMenu.castButton2>clickedCastButton2",
+        "SettingsManager.gameSpeedIapButtonMobile>clicked2xIap", "SettingsManager.gameSpeedIapButtonKong>clicked2xIap",
+    };
+
+    static void WireButtons()
+    {
+        foreach (string w in Buttons)
+        {
+            string[] p = w.Split('.', '>');
+            Component c = Object.FindObjectsOfType<Component>(true).First(x => x.GetType().Name == p[0]);
+            Wire((GameObject)c.GetType().GetField(p[1]).GetValue(c), c, p[2]);
+        }
+        TechManager tm = Object.FindObjectsOfType<TechManager>(true)[0];
+        foreach (TechCell cell in Object.FindObjectsOfType<TechCell>(true)) Wire(cell.upgButton, tm, "clickedUpgradeButton", cell);
+        BadgeManager bm = Object.FindObjectsOfType<BadgeManager>(true)[0];
+        foreach (BadgeCell cell in Object.FindObjectsOfType<BadgeCell>(true)) Wire(cell.upgButton, bm, "clickedUpgradeButton", cell);
+        Wire(Object.FindObjectsOfType<IAPPanelGems>(true)[0].tjButton, Object.FindObjectsOfType<TapjoyManager>(true)[0], "clickedViewOfferwallButton");
+    }
+
     /// <summary>Fills the plain UI fields still empty: a child object with the component, blank art.</summary>
     static T Fill<T>(T c, bool listsOnly = false) where T : MonoBehaviour
     {
@@ -229,6 +277,8 @@ public static class Scenes
         foreach (Type t in Game.GetTypes().Where(t => typeof(MonoBehaviour).IsAssignableFrom(t) && !t.IsAbstract && !present.Contains(t)))
             Obj(t.Name, null, t);
         FillAll();
+        wired.Clear();
+        WireButtons();
     }
 
     static List<GameObject> Pool(GameObject parent, int n, string name, params Type[] types)

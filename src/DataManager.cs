@@ -169,15 +169,6 @@ public class DataManager : MonoBehaviour
             error => Debug.Log("avatar url not updated: " + error.ToString()));
     }
 
-    // The game's progress also reaches the cloud account when the game quits.
-    void OnApplicationQuit()
-    {
-        if (GameManager.Instance != null)
-        {
-            saveData(true);
-        }
-    }
-
     static IEnumerable<FieldInfo> savedFields(Type type)
     {
         return type.GetFields(BindingFlags.Public | BindingFlags.Instance)

@@ -118,9 +118,10 @@ public class GameManager : MonoBehaviour
 		}
 	}
 
+	// The progress is kept, and reaches the cloud account, when the game quits.
 	void OnApplicationQuit()
 	{
-		DataManager.Instance.saveData(false);
+		DataManager.Instance.saveData(true);
 	}
 
 	/// <summary>

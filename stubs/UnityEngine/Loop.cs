@@ -92,11 +92,14 @@ namespace UnityEngine
             for (int i = 0; i < frames; i++) Step();
         }
 
-        /// <summary>OnApplicationQuit on every live behaviour, then PlayerPrefs.Save().</summary>
+        /// <summary>OnApplicationQuit, then OnDisable, on every live behaviour, then PlayerPrefs.Save().</summary>
         public static void Quit()
         {
-            foreach (Component c in components.ToArray())
+            Component[] all = components.ToArray();
+            foreach (Component c in all)
                 if (c is MonoBehaviour mb && Live(mb) && mb.go.activeInHierarchy) Call(mb, "OnApplicationQuit");
+            foreach (Component c in all)
+                if (c is MonoBehaviour mb && Live(mb) && mb.enabled && mb.go.activeInHierarchy) Call(mb, "OnDisable");
             PlayerPrefs.Save();
         }
 
