@@ -114,12 +114,12 @@ public class PirateRaid : MonoBehaviour
 
             double lastEnemyDps = enemyDps;
             enemyDps *= incr;
+            // The value is kept whole after every wave.
+            enemyDps = Math.Round(enemyDps, 0);
+
             // Due to rounding, we're bumping this a bit
             if (enemyDps == lastEnemyDps)
                 enemyDps++;
-
-            // The value is kept whole after every wave.
-            enemyDps = Math.Round(enemyDps, 0);
         }
     }
 

@@ -115,16 +115,16 @@ public class TheUnderground : MonoBehaviour
             double oldEnemyDps = enemyDps;
             enemyDps *= enemyDpsMultiplier;
 
+            // Rounding every step keeps DPS a whole number, so small values grow in whole units: 1
+            // * 1.16 = 1.16 rounds back to 1, the stall check then gives 2.
+            enemyDps = Math.Round(enemyDps);
+
             // When the multiplier is 1, or DPS is too small for the product to change it, the
             // value would stall; the +1 keeps the curve strictly rising.
             if (enemyDps == oldEnemyDps)
             {
                 enemyDps += 1;
             }
-
-            // Rounding every step keeps DPS a whole number, so small values grow in whole units: 1
-            // * 1.16 = 1.16 rounds back to 1, the stall check then gives 2.
-            enemyDps = Math.Round(enemyDps);
         }
     }
 
