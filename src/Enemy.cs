@@ -109,10 +109,10 @@ public class Enemy : MonoBehaviour
     {
         currHp -= dmg;
         if (currHp <= 0)
-            die();
+            die(fromHero);
     }
 
-    void die()
+    void die(Hero killer)
     {
         EnemyManager.Instance.enemyList.Remove(this);
         SoundManager.Instance.playDeath();
@@ -146,7 +146,7 @@ public class Enemy : MonoBehaviour
                 for (int i = 0; i < 5; i++)
                     dropChest(new Vector3((i - 2) * 0.5f, 0, 0));
             }
-            else if (UnityEngine.Random.Range(0f, 100f) < GameManager.Instance.getChestChance(false))
+            else if (UnityEngine.Random.Range(0f, 100f) < GameManager.Instance.getChestChance(killer != null && killer.heroType == 1))
             {
                 dropChest(Vector3.zero);
             }
@@ -168,7 +168,8 @@ public class Enemy : MonoBehaviour
                 }
             }
 
-            GameManager.Instance.addNewCommExp(isBoss ? 5 : 1);
+            // Badges 5 and 14 add commander exp to every kill.
+            GameManager.Instance.addNewCommExp((isBoss ? 5 : 1) + GameManager.Instance.badge5Lvl + GameManager.Instance.badge14Lvl);
 
             if (EnemyManager.Instance.enemyList.Count == 0)
                 GameManager.Instance.waveCleared();
