@@ -54,19 +54,28 @@ public class LoginManager : MonoBehaviour
     {
         isLoggedInCloud = false;
         loggedInForCloudLoad = false;
-        if (PlayerPrefs.GetString("LoadCloudAccount") == "X")
+        if (PlayerPrefs.GetString("Username") != string.Empty)
         {
+            // The cloud account stored on this device (created here, or loaded with the
+            // LoadCloudAccount flag, which also brings its save down) is the one it plays on.
             LoginWithEmailAddressRequest request = new LoginWithEmailAddressRequest {
                 Email = PlayerPrefs.GetString("Username"),
                 Password = PlayerPrefs.GetString("Password")
             };
-            PlayFabClientAPI.LoginWithEmailAddress(request, OnCloudLoginSuccess, OnNotConnected);
+            bool cloudLoad = PlayerPrefs.GetString("LoadCloudAccount") == "X";
+            PlayFabClientAPI.LoginWithEmailAddress(request, result => OnCloudLoginSuccess(result, cloudLoad),
+                error => { if (cloudLoad) OnNotConnected(error); else loginWithDevice(); });
         }
         else
         {
-            LoginWithCustomIDRequest request = new LoginWithCustomIDRequest { CustomId = getDeviceId(), CreateAccount = true };
-            PlayFabClientAPI.LoginWithCustomID(request, OnDeviceLoginSuccess, OnNotConnected);
+            loginWithDevice();
         }
+    }
+
+    void loginWithDevice()
+    {
+        LoginWithCustomIDRequest request = new LoginWithCustomIDRequest { CustomId = getDeviceId(), CreateAccount = true };
+        PlayFabClientAPI.LoginWithCustomID(request, OnLoggedIn, OnNotConnected);
     }
 
     // The device's identifier, made on the first start and kept in PlayerPrefs.
@@ -80,25 +89,12 @@ public class LoginManager : MonoBehaviour
         return PlayerPrefs.GetString("DeviceId");
     }
 
-    private void OnCloudLoginSuccess(LoginResult result)
+    private void OnCloudLoginSuccess(LoginResult result, bool cloudLoad)
     {
         isLoggedInCloud = true;
-        loggedInForCloudLoad = true;
+        loggedInForCloudLoad = cloudLoad;
         playFabUsername = PlayerPrefs.GetString("Username");
         playFabPassword = PlayerPrefs.GetString("Password");
-        OnLoggedIn(result);
-    }
-
-    private void OnDeviceLoginSuccess(LoginResult result)
-    {
-        // The device's account is the cloud account when the stored e-mail was linked to it.
-        string username = PlayerPrefs.GetString("Username");
-        if (result.Email != null && string.Equals(result.Email, username, StringComparison.OrdinalIgnoreCase))
-        {
-            isLoggedInCloud = true;
-            playFabUsername = username;
-            playFabPassword = PlayerPrefs.GetString("Password");
-        }
         OnLoggedIn(result);
     }
 

@@ -101,7 +101,7 @@ namespace PlayFab
         static void loggedIn(Account acc, Action<LoginResult> onSuccess)
         {
             loggedInId = acc.Id;
-            onSuccess(new LoginResult { PlayFabId = acc.Id, Email = acc.Email });
+            onSuccess(new LoginResult { PlayFabId = acc.Id });
         }
 
         public static void LoginWithCustomID(LoginWithCustomIDRequest request, Action<LoginResult> onSuccess, Action<PlayFabError> onError)
@@ -215,8 +215,6 @@ namespace PlayFab.ClientModels
     public class LoginResult
     {
         public string PlayFabId;
-        // The e-mail linked to the account, or null.
-        public string Email;
     }
 
     public class AddUsernamePasswordRequest
