@@ -98,9 +98,21 @@ public static class Scenes
             Wire((GameObject)c.GetType().GetField(p[1]).GetValue(c), c, p[2]);
         }
         TechManager tm = Object.FindObjectsOfType<TechManager>(true)[0];
-        foreach (TechCell cell in Object.FindObjectsOfType<TechCell>(true)) Wire(cell.upgButton, tm, "clickedUpgradeButton", cell);
+        foreach (TechCell cell in Object.FindObjectsOfType<TechCell>(true))
+        {
+            Wire(cell.upgButton, tm, "clickedUpgradeButton", cell);
+            Wire(cell.gameObject, cell, "clickedThis");
+        }
         BadgeManager bm = Object.FindObjectsOfType<BadgeManager>(true)[0];
-        foreach (BadgeCell cell in Object.FindObjectsOfType<BadgeCell>(true)) Wire(cell.upgButton, bm, "clickedUpgradeButton", cell);
+        foreach (BadgeCell cell in Object.FindObjectsOfType<BadgeCell>(true))
+        {
+            Wire(cell.upgButton, bm, "clickedUpgradeButton", cell);
+            Wire(cell.gameObject, cell, "clickedThis");
+        }
+        SkillTreeManager stm = Object.FindObjectsOfType<SkillTreeManager>(true)[0];
+        foreach (SkillTreeSkill skill in stm.skillTreeList) Wire(skill.gameObject, stm, "clickedSkillButton", skill);
+        CommanderMenu commander = Object.FindObjectsOfType<CommanderMenu>(true)[0];
+        Wire(commander.gameObject, commander, "clickedThis");
         Wire(Object.FindObjectsOfType<IAPPanelGems>(true)[0].tjButton, Object.FindObjectsOfType<TapjoyManager>(true)[0], "clickedViewOfferwallButton");
     }
 
@@ -233,7 +245,7 @@ public static class Scenes
         raid.mapDocks = Hide(Obj("Map Docks", null));
         Add<Floor>(null, null, typeof(BoxCollider2D));
         Add<SelectedHeroCircle>(null, null, typeof(SpriteRenderer));
-        Add<CommanderMenu>(); Add<EnemyOverviewMenu>();
+        Add<CommanderMenu>(null, null, typeof(Image), typeof(Button)); Add<EnemyOverviewMenu>();
 
         // Popups start hidden, behind UIManager.blackbg.
         ui.selectedHeroMenu = Hide(Add<SelectedHeroMenu>());
@@ -349,7 +361,7 @@ public static class Scenes
         for (int i = 0; i < Techs.Length; i++)
         {
             string[] d = Techs[i].Split('|');
-            TechCell c = Add<TechCell>(tm.tableContent, "Tech " + (i + 1));
+            TechCell c = Add<TechCell>(tm.tableContent, "Tech " + (i + 1), typeof(Image), typeof(Button));
             c.techId = i + 1;
             c.maxLevel = int.Parse(d[1]);
             c.initialCost = double.Parse(d[2], System.Globalization.CultureInfo.InvariantCulture);
@@ -374,7 +386,7 @@ public static class Scenes
         ui.popupPanels.Add(bm.newTechPanel);
         for (int i = 0; i < Badges.Length; i++)
         {
-            BadgeCell c = Add<BadgeCell>(bm.tableContent, "Badge " + (i + 1));
+            BadgeCell c = Add<BadgeCell>(bm.tableContent, "Badge " + (i + 1), typeof(Image), typeof(Button));
             c.badgeId = i + 1;
             string what = Badges[i].Substring(Badges[i].IndexOf(' ') + 1);
             c.titleText = Add<Text>(c, "titleText");
