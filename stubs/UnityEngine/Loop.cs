@@ -22,8 +22,7 @@ namespace UnityEngine
         internal static readonly List<AsyncOperation> loads = new List<AsyncOperation>();
         internal static string pendingScene;
         internal static bool building;
-        internal static double time, unscaledTime;
-        internal static int frameCount;
+        internal static double time;
         static long nextOrder;
         static bool anyDestroyed;
 
@@ -47,8 +46,6 @@ namespace UnityEngine
             Input.BeginFrame();
             Time.deltaTime = frameTime * Time.timeScale;
             time += Time.deltaTime;
-            unscaledTime += frameTime;
-            frameCount++;
 
             for (int i = 0; i < components.Count; i++)
             {
@@ -66,7 +63,7 @@ namespace UnityEngine
             }
             int n = components.Count;
             for (int i = 0; i < n; i++)
-                if (components[i] is MonoBehaviour mb && mb.started && Live(mb) && mb.enabled && mb.go.activeInHierarchy) mb.RunUpdate(false);
+                if (components[i] is MonoBehaviour mb && mb.started && Live(mb) && mb.enabled && mb.go.activeInHierarchy) mb.RunUpdate();
             int k = routines.Count;
             for (int i = 0; i < k; i++)
             {
@@ -74,8 +71,6 @@ namespace UnityEngine
                 if (!co.done && co.Ready()) co.Advance();
             }
             routines.RemoveAll(r => r.done);
-            for (int i = 0; i < n; i++)
-                if (components[i] is MonoBehaviour mb && mb.started && Live(mb) && mb.enabled && mb.go.activeInHierarchy) mb.RunUpdate(true);
 
             double now = time;
             List<KeyValuePair<Object, double>> due = destroyQueue.FindAll(d => d.Value <= now + 1e-6);
@@ -109,8 +104,8 @@ namespace UnityEngine
             foreach (GameObject go in objects) go.destroyed = true;
             foreach (Component c in components) c.destroyed = true;
             objects.Clear(); components.Clear(); routines.Clear(); destroyQueue.Clear(); loads.Clear();
-            pendingScene = null; building = false; Application.quitRequested = false;
-            time = unscaledTime = 0; frameCount = 0;
+            pendingScene = null; building = false;
+            time = 0;
             Time.timeScale = 1f; Time.deltaTime = frameTime;
             Input.ResetState();
             Random.InitState(12345);
@@ -200,7 +195,7 @@ namespace UnityEngine
                 }
                 else
                 {
-                    if (b is MonoBehaviour mb) StopRoutines(mb, null);
+                    if (b is MonoBehaviour mb) StopRoutines(mb);
                     if (b.awoken && b.enabled) Call(b, "OnDisable");
                 }
             }
@@ -229,7 +224,7 @@ namespace UnityEngine
             {
                 if (c is Transform) { DestroyNow(c.gameObject); return; }
                 if (c is Behaviour b && b.awoken && b.enabled && Live(b) && b.go.activeInHierarchy) Call(b, "OnDisable");
-                if (c is MonoBehaviour mb) StopRoutines(mb, null);
+                if (c is MonoBehaviour mb) StopRoutines(mb);
                 if (c.awoken && !c.go.isAsset) Call(c, "OnDestroy");
                 c.destroyed = true;
                 c.go.components.Remove(c);
@@ -243,7 +238,7 @@ namespace UnityEngine
             foreach (Transform child in go.transform.children.ToArray()) Kill(child.gameObject);
             foreach (Component c in go.components)
             {
-                if (c is MonoBehaviour mb) StopRoutines(mb, null);
+                if (c is MonoBehaviour mb) StopRoutines(mb);
                 if (c.awoken && !go.isAsset) Call(c, "OnDestroy");
                 c.destroyed = true;
             }
@@ -285,22 +280,14 @@ namespace UnityEngine
             return co;
         }
 
-        internal static void StopRoutines(MonoBehaviour owner, IEnumerator routine)
+        internal static void StopRoutines(MonoBehaviour owner)
         {
             foreach (Coroutine co in routines)
-                if (co.owner == owner && (routine == null || co.routine == routine)) co.stopped = true;
-        }
-
-        internal static IEnumerator InvokeLater(MonoBehaviour mb, string method, float t)
-        {
-            yield return new WaitForSeconds(t);
-            Call(mb, method);
+                if (co.owner == owner) co.stopped = true;
         }
     }
 
-    public class YieldInstruction { }
-
-    public sealed class Coroutine : YieldInstruction
+    public sealed class Coroutine
     {
         internal readonly MonoBehaviour owner;
         internal readonly IEnumerator routine;
@@ -318,11 +305,8 @@ namespace UnityEngine
             {
                 case null: return true;
                 case WaitForSeconds _: return PlayerLoop.time + 1e-6 >= resumeAt;
-                case WaitForSecondsRealtime _: return PlayerLoop.unscaledTime + 1e-6 >= resumeAt;
                 case AsyncOperation op: return op.isDone;
                 case Coroutine co: return co.done;
-                case WaitUntil wu: return wu.predicate();
-                case WaitWhile ww: return !ww.predicate();
                 default: return true;
             }
         }
@@ -336,34 +320,17 @@ namespace UnityEngine
             object y = routine.Current;
             waitFor = y;
             if (y is WaitForSeconds ws) resumeAt = PlayerLoop.time + ws.seconds;
-            else if (y is WaitForSecondsRealtime wr) resumeAt = PlayerLoop.unscaledTime + wr.seconds;
             else if (y is IEnumerator nested) waitFor = PlayerLoop.StartRoutine(owner, nested);
         }
     }
 
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal readonly float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
-    public sealed class WaitForSecondsRealtime : YieldInstruction
-    {
-        internal readonly float seconds;
-        public WaitForSecondsRealtime(float time) { seconds = time; }
-    }
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public sealed class WaitUntil : YieldInstruction
-    {
-        internal readonly Func<bool> predicate;
-        public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
-    }
-    public sealed class WaitWhile : YieldInstruction
-    {
-        internal readonly Func<bool> predicate;
-        public WaitWhile(Func<bool> predicate) { this.predicate = predicate; }
-    }
 
-    public class AsyncOperation : YieldInstruction
+    public class AsyncOperation
     {
         internal string sceneName;
         public float progress { get; internal set; }
@@ -376,12 +343,6 @@ namespace UnityEngine
         public static float timeScale = 1f;
         public static float deltaTime { get; internal set; } = PlayerLoop.frameTime;
         public static float unscaledDeltaTime { get { return PlayerLoop.frameTime; } }
-        public static float fixedDeltaTime { get { return PlayerLoop.frameTime; } }
-        public static float time { get { return (float)PlayerLoop.time; } }
-        public static float unscaledTime { get { return (float)PlayerLoop.unscaledTime; } }
-        public static float realtimeSinceStartup { get { return (float)PlayerLoop.unscaledTime; } }
-        public static float timeSinceLevelLoad { get { return (float)(PlayerLoop.time - SceneManager.loadedAt); } }
-        public static int frameCount { get { return PlayerLoop.frameCount; } }
     }
 
     /// <summary>Kept in memory, written to persistentDataPath/playerprefs.txt on Save().</summary>
@@ -430,18 +391,10 @@ namespace UnityEngine
             return sb.ToString();
         }
 
-        public static int GetInt(string key) { return GetInt(key, 0); }
-        public static int GetInt(string key, int defaultValue) { object v; return Values.TryGetValue(key, out v) && v is int i ? i : defaultValue; }
-        public static float GetFloat(string key) { return GetFloat(key, 0f); }
-        public static float GetFloat(string key, float defaultValue) { object v; return Values.TryGetValue(key, out v) && v is float f ? f : defaultValue; }
         public static string GetString(string key) { return GetString(key, ""); }
         public static string GetString(string key, string defaultValue) { object v; return Values.TryGetValue(key, out v) && v is string s ? s : defaultValue; }
-        public static void SetInt(string key, int value) { Values[key] = value; }
-        public static void SetFloat(string key, float value) { Values[key] = value; }
         public static void SetString(string key, string value) { Values[key] = value ?? ""; }
         public static bool HasKey(string key) { return Values.ContainsKey(key); }
-        public static void DeleteKey(string key) { Values.Remove(key); }
-        public static void DeleteAll() { Values.Clear(); }
 
         public static void Save()
         {
@@ -458,8 +411,7 @@ namespace UnityEngine
 
     public enum RuntimePlatform
     {
-        OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11,
-        LinuxPlayer = 13, LinuxEditor = 16, WebGLPlayer = 17,
+        IPhonePlayer = 8, Android = 11, WebGLPlayer = 17,
     }
 
     public static class Application
@@ -486,29 +438,6 @@ namespace UnityEngine
                 return s;
             }
         }
-
-        public static bool isEditor { get { return false; } }
-        public static bool isMobilePlatform { get { RuntimePlatform p = platform; return p == RuntimePlatform.Android || p == RuntimePlatform.IPhonePlayer; } }
-        public static string version { get { return "1.0"; } }
-        public static bool quitRequested;
-        public static void Quit() { quitRequested = true; }
-        public static void OpenURL(string url) { Console.WriteLine("[url] " + url); }
-    }
-
-    public static class SystemInfo
-    {
-        /// <summary>A stable id kept in persistentDataPath/deviceid.txt.</summary>
-        public static string deviceUniqueIdentifier
-        {
-            get
-            {
-                string path = Path.Combine(Application.persistentDataPath, "deviceid.txt");
-                if (File.Exists(path)) return File.ReadAllText(path).Trim();
-                string id = Guid.NewGuid().ToString("N");
-                File.WriteAllText(path, id);
-                return id;
-            }
-        }
     }
 }
 
@@ -517,14 +446,12 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         public string name { get; internal set; }
-        public bool isLoaded { get { return name != null; } }
     }
 
     public static class SceneManager
     {
         static readonly Dictionary<string, Action> builders = new Dictionary<string, Action>();
         static string active;
-        internal static double loadedAt;
 
         /// <summary>Registers a scene builder (host-facing).</summary>
         public static void AddScene(string name, Action build) { builders[name] = build; }
@@ -552,7 +479,6 @@ namespace UnityEngine.SceneManagement
                 if (!go.destroyed && !go.isAsset && go.transform.parent == null && !go.dontDestroy) PlayerLoop.DestroyNow(go);
             PlayerLoop.Compact();
             active = sceneName;
-            loadedAt = PlayerLoop.time;
             int start = PlayerLoop.components.Count;
             PlayerLoop.building = true;
             try { builders[sceneName](); }

@@ -13,7 +13,6 @@ namespace UnityEngine
 
         public virtual string name { get { return objName; } set { objName = value; } }
 
-        public override string ToString() { return name + " (" + GetType().Name + ")"; }
         public override bool Equals(object other) { return ReferenceEquals(this, other) || (other == null && destroyed); }
         public override int GetHashCode() { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
 
@@ -24,7 +23,6 @@ namespace UnityEngine
             return ReferenceEquals(a, b);
         }
         public static bool operator !=(Object a, Object b) { return !(a == b); }
-        public static implicit operator bool(Object o) { return Alive(o); }
 
         public static void Destroy(Object obj) { Destroy(obj, 0f); }
         public static void Destroy(Object obj, float t)
@@ -32,7 +30,6 @@ namespace UnityEngine
             if (!Alive(obj)) return;
             PlayerLoop.destroyQueue.Add(new KeyValuePair<Object, double>(obj, PlayerLoop.time + t));
         }
-        public static void DestroyImmediate(Object obj) { PlayerLoop.DestroyNow(obj); }
 
         public static void DontDestroyOnLoad(Object target)
         {
@@ -43,21 +40,13 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original) where T : Object { return (T)Cloner.Clone(original, null, false, null, null); }
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Cloner.Clone(original, null, false, position, rotation); }
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object { return (T)Cloner.Clone(original, parent, true, position, rotation); }
         public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Cloner.Clone(original, parent, false, null, null); }
-        public static T Instantiate<T>(T original, Transform parent, bool instantiateInWorldSpace) where T : Object { return (T)Cloner.Clone(original, parent, instantiateInWorldSpace, null, null); }
 
-        public static T FindObjectOfType<T>() where T : Object
-        {
-            T[] all = FindObjectsOfType<T>(false);
-            return all.Length > 0 ? all[0] : null;
-        }
         public static T[] FindObjectsOfType<T>() where T : Object { return FindObjectsOfType<T>(false); }
         public static T[] FindObjectsOfType<T>(bool includeInactive) where T : Object
         {
             return (T[])PlayerLoop.Find(typeof(T), includeInactive, false);
         }
-        public static Object[] FindObjectsOfType(Type type) { return (Object[])PlayerLoop.Find(type, false, false); }
     }
 
     public sealed class GameObject : Object
@@ -68,8 +57,6 @@ namespace UnityEngine
         internal bool dontDestroy;
         Transform tr;
 
-        public GameObject() : this("New Game Object") { }
-        public GameObject(string name) : this(name, new Type[0]) { }
         public GameObject(string name, params Type[] components)
         {
             this.name = name;
@@ -87,7 +74,6 @@ namespace UnityEngine
         {
             get { return activeSelfFlag && (tr.parent == null || tr.parent.gameObject.activeInHierarchy); }
         }
-        public string tag { get; set; } = "Untagged";
 
         public void SetActive(bool value)
         {
@@ -122,13 +108,6 @@ namespace UnityEngine
             foreach (Component c in components) if (c is T t && !c.destroyed) list.Add(t);
             return list.ToArray();
         }
-        public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
-        public T GetComponentInChildren<T>(bool includeInactive)
-        {
-            T[] all = GetComponentsInChildren<T>(includeInactive);
-            return all.Length > 0 ? all[0] : default(T);
-        }
-        public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
         public T[] GetComponentsInChildren<T>(bool includeInactive)
         {
             List<T> list = new List<T>();
@@ -141,18 +120,6 @@ namespace UnityEngine
             foreach (Component c in go.components) if (c is T t && !c.destroyed) list.Add(t);
             foreach (Transform child in go.tr.children) Collect(child.gameObject, includeInactive, list);
         }
-        public T GetComponentInParent<T>()
-        {
-            for (Transform t = tr; t != null; t = t.parent)
-            {
-                T c = t.gameObject.GetComponent<T>();
-                if (c != null) return c;
-            }
-            return default(T);
-        }
-
-        public void SendMessage(string methodName) { PlayerLoop.SendMessage(this, methodName); }
-        public bool CompareTag(string t) { return tag == t; }
     }
 
     public class Component : Object
@@ -164,18 +131,8 @@ namespace UnityEngine
         public GameObject gameObject { get { return go; } internal set { go = value; } }
         public Transform transform { get { return go.transform; } }
         public override string name { get { return go.name; } set { go.name = value; } }
-        public string tag { get { return go.tag; } set { go.tag = value; } }
 
         public T GetComponent<T>() { return go.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return go.GetComponent(type); }
-        public T[] GetComponents<T>() { return go.GetComponents<T>(); }
-        public T GetComponentInChildren<T>() { return go.GetComponentInChildren<T>(false); }
-        public T GetComponentInChildren<T>(bool includeInactive) { return go.GetComponentInChildren<T>(includeInactive); }
-        public T[] GetComponentsInChildren<T>() { return go.GetComponentsInChildren<T>(false); }
-        public T[] GetComponentsInChildren<T>(bool includeInactive) { return go.GetComponentsInChildren<T>(includeInactive); }
-        public T GetComponentInParent<T>() { return go.GetComponentInParent<T>(); }
-        public void SendMessage(string methodName) { PlayerLoop.SendMessage(go, methodName); }
-        public bool CompareTag(string t) { return go.tag == t; }
     }
 
     public class Behaviour : Component
@@ -198,18 +155,17 @@ namespace UnityEngine
 
     public class MonoBehaviour : Behaviour
     {
-        Action updateFn, lateUpdateFn;
+        Action updateFn;
         bool looked;
 
-        internal void RunUpdate(bool late)
+        internal void RunUpdate()
         {
             if (!looked)
             {
                 looked = true;
                 updateFn = Bind("Update");
-                lateUpdateFn = Bind("LateUpdate");
             }
-            Action f = late ? lateUpdateFn : updateFn;
+            Action f = updateFn;
             if (f == null) return;
             try { f(); }
             catch (Exception e) { Debug.LogException(e); }
@@ -221,11 +177,6 @@ namespace UnityEngine
             return m == null || m.ReturnType != typeof(void) ? null : (Action)Delegate.CreateDelegate(typeof(Action), this, m);
         }
 
-        public Coroutine StartCoroutine(string methodName)
-        {
-            MethodInfo m = PlayerLoop.Method(GetType(), methodName);
-            return StartCoroutine((IEnumerator)m.Invoke(this, null));
-        }
         public Coroutine StartCoroutine(IEnumerator routine)
         {
             if (!go.activeInHierarchy)
@@ -236,10 +187,6 @@ namespace UnityEngine
             return PlayerLoop.StartRoutine(this, routine);
         }
         public void StopCoroutine(Coroutine routine) { if (routine != null) routine.stopped = true; }
-        public void StopCoroutine(IEnumerator routine) { PlayerLoop.StopRoutines(this, routine); }
-        public void StopAllCoroutines() { PlayerLoop.StopRoutines(this, null); }
-        public void Invoke(string methodName, float time) { StartCoroutine(PlayerLoop.InvokeLater(this, methodName, time)); }
-        public static void print(object message) { Debug.Log(message); }
     }
 
     public class Transform : Component, IEnumerable
@@ -256,14 +203,11 @@ namespace UnityEngine
             get { return parentTr == null ? m_LocalPosition : parentTr.position + m_LocalPosition; }
             set { m_LocalPosition = parentTr == null ? value : value - parentTr.position; }
         }
-        public Quaternion localRotation { get { return m_LocalRotation; } set { m_LocalRotation = value; } }
         public Quaternion rotation
         {
             get { return parentTr == null ? m_LocalRotation : parentTr.rotation * m_LocalRotation; }
             set { m_LocalRotation = parentTr == null ? value : Quaternion.Inverse(parentTr.rotation) * value; }
         }
-        public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-        public Vector3 localEulerAngles { get { return m_LocalRotation.eulerAngles; } set { m_LocalRotation = Quaternion.Euler(value); } }
         public Vector3 localScale { get { return m_LocalScale; } set { m_LocalScale = value; } }
 
         public Transform parent { get { return parentTr; } set { SetParent(value, true); } }
@@ -285,27 +229,7 @@ namespace UnityEngine
             bool now = go.activeInHierarchy;
             if (was != now) PlayerLoop.Propagate(go, now);
         }
-        public Transform Find(string n)
-        {
-            Transform t = this;
-            foreach (string part in n.Split('/'))
-            {
-                Transform found = null;
-                foreach (Transform c in t.children) if (c.name == part) { found = c; break; }
-                if (found == null) return null;
-                t = found;
-            }
-            return t;
-        }
-        public int GetSiblingIndex() { return parentTr == null ? 0 : parentTr.children.IndexOf(this); }
-        public void SetSiblingIndex(int i) { if (parentTr == null) return; parentTr.children.Remove(this); parentTr.children.Insert(Math.Min(i, parentTr.children.Count), this); }
-        public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
-        public void SetAsFirstSibling() { SetSiblingIndex(0); }
-        public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t.parentTr) if (t == p) return true; return false; }
         public void Rotate(float x, float y, float z) { m_LocalRotation = m_LocalRotation * Quaternion.Euler(x, y, z); }
-        public void Rotate(Vector3 euler) { Rotate(euler.x, euler.y, euler.z); }
-        public void Translate(Vector3 v) { position = position + v; }
-        public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
         public IEnumerator GetEnumerator() { return new List<Transform>(children).GetEnumerator(); }
     }
 
@@ -313,10 +237,6 @@ namespace UnityEngine
     {
         public Vector2 anchoredPosition { get { return m_LocalPosition; } set { m_LocalPosition = new Vector3(value.x, value.y, m_LocalPosition.z); } }
         public Vector2 sizeDelta;
-        public Vector2 anchorMin = new Vector2(0.5f, 0.5f);
-        public Vector2 anchorMax = new Vector2(0.5f, 0.5f);
-        public Vector2 pivot = new Vector2(0.5f, 0.5f);
-        public Vector2 offsetMin, offsetMax;
     }
 
     // Copies like Unity serialization: new instances, serialized fields copied, in-hierarchy references remapped.
@@ -345,7 +265,6 @@ namespace UnityEngine
         {
             GameObject go = new GameObject(src.name);
             go.activeSelfFlag = src.activeSelfFlag;
-            go.tag = src.tag;
             map[src] = go;
             foreach (Component c in src.components)
             {
