@@ -225,7 +225,6 @@ namespace UnityEngine
                 if (c is Transform) { DestroyNow(c.gameObject); return; }
                 if (c is Behaviour b && b.awoken && b.enabled && Live(b) && b.go.activeInHierarchy) Call(b, "OnDisable");
                 if (c is MonoBehaviour mb) StopRoutines(mb);
-                if (c.awoken && !c.go.isAsset) Call(c, "OnDestroy");
                 c.destroyed = true;
                 c.go.components.Remove(c);
                 anyDestroyed = true;
@@ -239,7 +238,6 @@ namespace UnityEngine
             foreach (Component c in go.components)
             {
                 if (c is MonoBehaviour mb) StopRoutines(mb);
-                if (c.awoken && !go.isAsset) Call(c, "OnDestroy");
                 c.destroyed = true;
             }
             go.destroyed = true;
