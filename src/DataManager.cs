@@ -75,8 +75,11 @@ public class DataManager : MonoBehaviour
         {
             data["hero" + i + "Level"] = heroes[i].level.ToString(CultureInfo.InvariantCulture);
         }
-        // The team as indices into heroList, in team order.
-        data["heroTeam"] = string.Join(",", GameManager.Instance.activeHeroes.Select(h => heroes.IndexOf(h)));
+        // The team as indices into heroList, in team order; during a mini-game the player's own team
+        // waits in its savedActiveHeroesList.
+        List<Hero> team = TheUnderground.Instance.playingMiniGame ? TheUnderground.Instance.savedActiveHeroesList
+            : PirateRaid.Instance.playingMiniGame ? PirateRaid.Instance.savedActiveHeroesList : GameManager.Instance.activeHeroes;
+        data["heroTeam"] = string.Join(",", team.Select(h => heroes.IndexOf(h)));
 
         for (int i = 0; i < AchievementManager.Instance.listAch.Count; i++)
         {

@@ -51,6 +51,7 @@ public class EnemyOverviewMenu : MonoBehaviour
 
     void Update()
     {
+        farmCheck.SetActive(GameManager.Instance.isFarmingWave);
         if (TheUnderground.Instance.playingMiniGame)
         {
             waveNum.text = "Wave " + TheUnderground.Instance.onWaveNum;
