@@ -72,58 +72,55 @@ public static class Commands
         return all[n - 1];
     }
 
-    // A handler of a hidden panel is pressed as the player would: the panel is opened first (and a
-    // frame passes, so it has started).
-    static void Open(Component c)
-    {
-        if (c.gameObject.activeInHierarchy) return;
-        for (Transform t = c.transform; t != null; t = t.parent) t.gameObject.SetActive(true);
-        PlayerLoop.Step();
-    }
-
     static void Click(string rest)
     {
         string[] w = rest.Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
         if (w.Length == 0) throw new CommandError("click what?");
         int dot = w[0].IndexOf('.');
-        if (dot < 0) { Press(Find(w[0]).gameObject, w[0]); return; }
+        if (dot < 0) { Press(Named(w[0]) ?? Find(w[0]).gameObject, w[0]); return; }
         Component c = Find(w[0].Substring(0, dot));
         string name = w[0].Substring(dot + 1);
         // A button in a field of the component (e.g. IAPPanelPremiums.speed2xButton) is pressed.
         FieldInfo bf = c.GetType().GetField(name);
         if (bf != null && bf.GetValue(c) is Object o && (o is GameObject || o is Component)) { Press(o as GameObject ?? ((Component)o).gameObject, w[0]); return; }
         string arg = w.Length > 1 ? w[1].Trim() : null;
-        int given = arg == null ? 0 : 1;
-        MethodInfo m = c.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static)
+        MethodInfo m = c.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)
             .Where(x => x.Name == name && x.DeclaringType.Assembly == typeof(IntroManager).Assembly)
-            .OrderBy(x => Math.Abs(x.GetParameters().Length - given)).FirstOrDefault();
+            .OrderBy(x => Math.Abs(x.GetParameters().Length - (arg == null ? 0 : 1))).FirstOrDefault();
         if (m == null) throw new CommandError(c.GetType().Name + " has no public method '" + name + "'");
         ParameterInfo[] ps = m.GetParameters();
-        string[] args = arg == null ? new string[0] : ps.Length > 1 ? arg.Split(' ', StringSplitOptions.RemoveEmptyEntries) : new[] { arg };
-        object[] values = new object[ps.Length];
-        for (int i = 0; i < ps.Length; i++)
-        {
-            if (i < args.Length) values[i] = Convert(args[i], ps[i].ParameterType);
-            else if (ps[i].HasDefaultValue) values[i] = ps[i].DefaultValue;
-            else throw new CommandError(c.GetType().Name + "." + name + " needs " + ps.Length + " argument(s)");
-        }
-        Open(c);
-        // A handler with a button (the shown one, of several) is reached by pressing it.
+        object value = arg != null && ps.Length == 1 ? Convert(arg, ps[0].ParameterType) : null;
+        // The handler is reached only by pressing a button of the scene wired to it (the shown one, of several).
         List<Button> wired;
-        if (Scenes.wired.TryGetValue((c, name, values.Length == 1 ? values[0] as Component : null), out wired))
-        {
-            Press((wired.FirstOrDefault(b => b.gameObject.activeInHierarchy) ?? wired[0]).gameObject, w[0]);
-            return;
-        }
-        m.Invoke(m.IsStatic ? null : c, values);
-        PlayerLoop.Step();
+        if (!Scenes.wired.TryGetValue((c, name, value), out wired))
+            throw new CommandError("no button of the scene calls " + c.GetType().Name + "." + name + (arg == null ? "" : " " + arg));
+        Press((wired.FirstOrDefault(b => Shown(b.gameObject)) ?? wired[0]).gameObject, w[0]);
+    }
+
+    // A button that no script holds (e.g. PrestigeButton), by its object's name.
+    static GameObject Named(string name)
+    {
+        return Object.FindObjectsOfType<Button>(true).Select(b => b.gameObject).FirstOrDefault(g => g.name == name);
+    }
+
+    // On the screen: active, and not under a cover that the scene draws over it.
+    static bool Shown(GameObject go)
+    {
+        return go.activeInHierarchy && !Scenes.covers.Any(c => c.Key.activeInHierarchy && Under(go.transform, c.Value));
+    }
+
+    static bool Under(Transform t, GameObject panel)
+    {
+        for (; t != null; t = t.parent)
+            if (t.gameObject == panel) return true;
+        return false;
     }
 
     static void Press(GameObject go, string what)
     {
         Button b = go.GetComponent<Button>();
         if (b == null) throw new CommandError(what + " has no Button");
-        if (!go.activeInHierarchy) Console.WriteLine("(button hidden)");
+        if (!Shown(go)) Console.WriteLine("(button hidden)");
         else if (!b.enabled || !b.interactable) Console.WriteLine("(button disabled)");
         else b.onClick.Invoke();
         PlayerLoop.Step();
@@ -146,8 +143,9 @@ public static class Commands
         Component c = Find(w[0].Substring(0, dot));
         FieldInfo f = c.GetType().GetField(w[0].Substring(dot + 1));
         if (f == null || f.FieldType != typeof(InputField)) throw new CommandError(c.GetType().Name + " has no InputField '" + w[0].Substring(dot + 1) + "'");
-        Open(c);
-        ((InputField)f.GetValue(c)).text = w.Length > 1 ? w[1] : "";
+        InputField field = (InputField)f.GetValue(c);
+        if (!Shown(field.gameObject)) Console.WriteLine("(field hidden)");
+        else field.text = w.Length > 1 ? w[1] : "";
         PlayerLoop.Step();
     }
 

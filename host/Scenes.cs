@@ -53,14 +53,16 @@ public static class Scenes
 
     static void Buy(GameObject button, string productId)
     {
-        button.GetComponent<Button>().onClick.AddListener(() => IAPManagerMobile.Instance.clickedBuyProductButton(productId));
+        Wire(button, Object.FindObjectsOfType<IAPManagerMobile>(true)[0], "clickedBuyProductButton", productId);
     }
 
     // The buttons a scene wires to a handler, by (component, method, argument): a typed click of that
     // handler presses its button, so a hidden or disabled button does nothing.
-    internal static readonly Dictionary<(Component, string, Component), List<Button>> wired = new Dictionary<(Component, string, Component), List<Button>>();
+    internal static readonly Dictionary<(Component, string, object), List<Button>> wired = new Dictionary<(Component, string, object), List<Button>>();
+    // What the scene draws over a panel while it is shown (cover -> panel): the panel's buttons can't be pressed then.
+    internal static readonly Dictionary<GameObject, GameObject> covers = new Dictionary<GameObject, GameObject>();
 
-    static void Wire(GameObject button, Component target, string method, Component arg = null)
+    static void Wire(GameObject button, Component target, string method, object arg = null)
     {
         Button b = button.GetComponent<Button>();
         MethodInfo m = target.GetType().GetMethod(method);
@@ -69,7 +71,22 @@ public static class Scenes
         wired[(target, method, arg)].Add(b);
     }
 
-    // Type.buttonField>method: the buttons that each panel enables only while the action is allowed.
+    static GameObject NewButton(object parent, string name, Component target, string method, object arg = null)
+    {
+        GameObject go = Obj(name, parent, typeof(Image), typeof(Button));
+        Wire(go, target, method, arg);
+        return go;
+    }
+
+    // A button that shows those objects (a popup over the black background), as no script does.
+    static GameObject Opener(object parent, string name, params GameObject[] shows)
+    {
+        GameObject go = Obj(name, parent, typeof(Image), typeof(Button));
+        go.GetComponent<Button>().onClick.AddListener(() => { foreach (GameObject s in shows) s.SetActive(true); });
+        return go;
+    }
+
+    // Type.buttonField>method: the buttons that the scripts hold in their own fields, wired to their handlers.
     static readonly string[] Buttons = {
         "TechManager.newTechButton>clickedPurchaseButton", "TechManager.selUpgButton>clickedSelectedUpgradeButton",
         "BadgeManager.newTechButton>clickedPurchaseButton", "BadgeManager.selUpgButton>clickedSelectedUpgradeButton",
@@ -87,6 +104,18 @@ public static class Scenes
         "CloudSavePanel.createAccButton>clickedCreateButton", "CloudSavePanel.loadAccButton>clickedLoadButton",
         "SelectedHeroMenu.castButton1>clickedCastButton1", "SelectedHeroMenu.castButton2>clickedCastButton2",
         "SettingsManager.gameSpeedIapButtonMobile>clicked2xIap", "SettingsManager.gameSpeedIapButtonKong>clicked2xIap",
+        "SettingsManager.rareSkinsButton>clickedPreviewButton", "SettingsManager.epicSkinsButton>clickedPreviewButton",
+        "TheUnderground.uiButton>clickedUIButton", "PirateRaid.uiButton>clickedUIButton", "UIManager.blackbg>closeBlackBg",
+        "SelectedHeroMenu.exitButton>clickedExitButton", "SelectedHeroMenu.minimizeButton>clickedMinimizeButton",
+        "SelectedHeroMenu.maximizeButton>clickedMaximizeButton", "CloudSavePanel.invalidAccPanel>closeInvalidCloudLogin",
+    };
+
+    // The settings' toggles (handler>its check mark>the buy button over it while the skins are not owned).
+    static readonly string[] Toggles = {
+        "clickedSettingGameSpeed>gameSpeedCheck", "clickedRareSkins>rareSkinsCheck>rareSkinsButton",
+        "clickedEpicSkins>epicSkinsCheck>epicSkinsButton", "clickedFarm", "clickedSettingParticleEffects>particlesCheck",
+        "clickedHpManaBars>barsCheck", "clickedSettingCombatTexts>textCheck", "clickedSettingScientific>scientificCheck",
+        "clickedSettingBgMusic>musicCheck", "clickedSettingSoundFx>soundCheck", "clickedNextMusicButton",
     };
 
     static void WireButtons()
@@ -114,6 +143,8 @@ public static class Scenes
         CommanderMenu commander = Object.FindObjectsOfType<CommanderMenu>(true)[0];
         Wire(commander.gameObject, commander, "clickedThis");
         Wire(Object.FindObjectsOfType<IAPPanelGems>(true)[0].tjButton, Object.FindObjectsOfType<TapjoyManager>(true)[0], "clickedViewOfferwallButton");
+        SelectedHeroMenu hero = Object.FindObjectsOfType<SelectedHeroMenu>(true)[0];
+        for (int i = 1; i <= 4; i++) Wire((GameObject)typeof(SelectedHeroMenu).GetField("stanceButton" + i).GetValue(hero), hero, "clickedStanceButton", i - 1);
     }
 
     /// <summary>Fills the plain UI fields still empty: a child object with the component, blank art.</summary>
@@ -126,16 +157,44 @@ public static class Scenes
             Type t = f.FieldType;
             if (v is Object o ? o != null : v != null) continue;
             if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(c, Activator.CreateInstance(t));
-            else if (listsOnly) continue;
-            else if (t == typeof(string)) f.SetValue(c, "");
-            else if (t == typeof(GameObject)) f.SetValue(c, Obj(f.Name, c, typeof(Image), typeof(Button)));
-            else if (t == typeof(Button)) f.SetValue(c, Obj(f.Name, c, typeof(Image), t).GetComponent(t));
-            else if (t == typeof(Text) || t == typeof(Image) || t == typeof(Slider) || t == typeof(InputField)) f.SetValue(c, Obj(f.Name, c, t).GetComponent(t));
-            else if (t == typeof(Sprite)) f.SetValue(c, Sprite.Create(f.Name));
-            else if (t == typeof(AudioClip)) f.SetValue(c, AudioClip.Create(f.Name, 1f));
-            else if (t == typeof(Font)) f.SetValue(c, new Font(f.Name));
+            else if (!listsOnly) f.SetValue(c, Make(t, f.Name, c));
         }
         return c;
+    }
+
+    // A plain UI field's value: a child object of parent with the component, or blank art.
+    static object Make(Type t, string name, object parent)
+    {
+        if (t == typeof(string)) return "";
+        if (t == typeof(GameObject)) return Obj(name, parent, typeof(Image), typeof(Button));
+        if (t == typeof(Button)) return Obj(name, parent, typeof(Image), t).GetComponent(t);
+        if (t == typeof(Text) || t == typeof(Image) || t == typeof(Slider) || t == typeof(InputField)) return Obj(name, parent, t).GetComponent(t);
+        if (t == typeof(Sprite)) return Sprite.Create(name);
+        if (t == typeof(AudioClip)) return AudioClip.Create(name, 1f);
+        if (t == typeof(Font)) return new Font(name);
+        return null;
+    }
+
+    /// <summary>Makes those fields of c as Fill would, on the panel they sit in; returns the first one's object.</summary>
+    static GameObject Place(MonoBehaviour c, object parent, params string[] fields)
+    {
+        object first = null;
+        foreach (string name in fields)
+        {
+            FieldInfo f = c.GetType().GetField(name);
+            f.SetValue(c, Make(f.FieldType, name, parent));
+            first = first ?? f.GetValue(c);
+        }
+        return first as GameObject ?? ((Component)first).gameObject;
+    }
+
+    // The selected entry's panel, under its cover while nothing is selected.
+    static GameObject SelectedPanel(MonoBehaviour manager, string upgButton, string cover)
+    {
+        GameObject panel = Obj("SelectedPanel", manager);
+        Place(manager, panel, upgButton);
+        covers[Place(manager, manager, cover)] = panel;
+        return panel;
     }
 
     static void FillAll()
@@ -203,11 +262,13 @@ public static class Scenes
     {
         made = new List<GameObject>();
         prefabs.Clear();
+        wired.Clear();
+        covers.Clear();
         Add<GameManager>();
         UIManager ui = Add<UIManager>();
         Add<AchievementManager>(); Add<AcademiaManager>();
         NotificationsMenu notifs = Add<NotificationsMenu>();
-        Add<IAPManagerMobile>(); Add<IAPManagerKong>(); Add<TapjoyManager>();
+        Add<IAPManagerMobile>(); IAPManagerKong kong = Add<IAPManagerKong>(); Add<TapjoyManager>();
         Add<SoundManager>(null, null, typeof(AudioSource));
         MusicManager music = Add<MusicManager>(null, null, typeof(AudioSource));
         music.listMusic = Enumerable.Range(1, 3).Select(i => AudioClip.Create("Song " + i, 120f)).ToList();
@@ -238,6 +299,10 @@ public static class Scenes
 
         BuildHeroes();
         BuildEnemies();
+        // Updated before the mini-games, which clear the selection as they start.
+        SelectedHeroMenu hero = Add<SelectedHeroMenu>();
+        for (int i = 1; i <= 2; i++) Place(hero, NewButton(hero, "AutocastButton" + i, hero, "clickedAutocastButton" + i), "autocastCheckImage" + i);
+        ui.selectedHeroMenu = Hide(hero);
 
         TheUnderground under = Add<TheUnderground>();
         under.mapHell = Hide(Obj("Map Hell", null));
@@ -245,25 +310,45 @@ public static class Scenes
         raid.mapDocks = Hide(Obj("Map Docks", null));
         Add<Floor>(null, null, typeof(BoxCollider2D));
         Add<SelectedHeroCircle>(null, null, typeof(SpriteRenderer));
-        Add<CommanderMenu>(null, null, typeof(Image), typeof(Button)); Add<EnemyOverviewMenu>();
+        Add<CommanderMenu>(null, null, typeof(Image), typeof(Button));
+        EnemyOverviewMenu overview = Add<EnemyOverviewMenu>();
+        Place(overview, NewButton(overview, "FarmButton", overview, "clickedFarmButton"), "farmCheck");
 
         // Popups start hidden, behind UIManager.blackbg.
-        ui.selectedHeroMenu = Hide(Add<SelectedHeroMenu>());
-        ui.updateCommPanel = Hide(Add<CommUpdateMenu>());
-        HeroSkinsPanel skins = Fill(Add<HeroSkinsPanel>());
+        CommUpdateMenu comm = Add<CommUpdateMenu>();
+        NewButton(comm, "ExitButton", comm, "clickedExitButton");
+        ui.updateCommPanel = Hide(comm);
+        HeroSkinsPanel skins = Add<HeroSkinsPanel>();
+        // On the web build the web store's epic skins button lies over the app store's.
+        covers[Hide(Place(skins, skins, "epicButtonKong"))] = Place(skins, skins, "epicButton");
         Buy(skins.epicButton, "epicskins");
+        Wire(skins.epicButtonKong, kong, "clickedBuyItemButton", "epicskins");
+        NewButton(skins, "ExitButton", skins, "clickedExitButton");
         ui.heroSkinsPanel = Hide(skins);
         CloudSavePanel cloud = Add<CloudSavePanel>();
         cloud.blackBg = Hide(Obj("blackBg", cloud, typeof(Image)));
         cloud.invalidAccPanel = Hide(Obj("invalidAccPanel", cloud, typeof(Image), typeof(Button)));
-        ui.popupPanels = new List<GameObject> { ui.updateCommPanel, ui.heroSkinsPanel, Hide(cloud), Hide(Add<PrestigePanel>()), Hide(Add<CombatStylePanel>()) };
+        PrestigePanel prestige = Add<PrestigePanel>();
+        NewButton(prestige, "PartialButton", prestige, "clickedPartialButton");
+        NewButton(prestige, "FullButton", prestige, "clickedFullButton");
+        prestige.earlyPrestigeButton = NewButton(prestige, "EarlyPrestigeButton", prestige, "clickedFullButton");
+        Opener(ui, "PrestigeButton", ui.blackbg, prestige.gameObject);
+        // Opened from the selected-hero panel, and hidden with it.
+        CombatStylePanel style = Add<CombatStylePanel>(hero);
+        for (int i = 1; i <= 4; i++) Place(style, NewButton(style, "Style " + i, style, "clickedButton", i - 1), "check" + i);
+        Opener(hero, "CombatStyleButton", ui.blackbg, style.gameObject);
+        ui.popupPanels = new List<GameObject> { ui.updateCommPanel, ui.heroSkinsPanel, Hide(cloud), Hide(prestige), Hide(style) };
+        // The Play, Refresh and can't-play buttons and the refresh text sit in the pregame panel.
         foreach (MonoBehaviour game in new MonoBehaviour[] { under, raid })
-            foreach (string panel in new[] { "pregamePanel", "endgamePanel" })
-            {
-                GameObject p = Hide(Obj(panel, game, typeof(Image)));
-                game.GetType().GetField(panel).SetValue(game, p);
-                ui.popupPanels.Add(p);
-            }
+        {
+            GameObject pregame = Hide(Place(game, game, "pregamePanel"));
+            Place(game, pregame, "commIcon", "playButton", "replayButton");
+            Place(game, Place(game, pregame, "cantPlayButton"), "cantPlayText");
+            Place(game, Place(game, pregame, "replayTextGo"), "replayText");
+            Place(game, Place(game, game, "uiButton"), "uiButtonTimer");
+            ui.popupPanels.Add(pregame);
+            ui.popupPanels.Add(Hide(Place(game, game, "endgamePanel")));
+        }
 
         // Header tabs: the parent's first half are the tab buttons, the second half their pages.
         GameObject header = Obj("HeaderMenu", null);
@@ -282,14 +367,22 @@ public static class Scenes
         }
         Add<MinigamesTable>(pages[3]); Add<ArtifactsTable>(pages[3]);
         BuildShop(pages[4]);
-        Add<SettingsManager>(pages[5]); Add<InitSettingsPanel>(pages[5]);
+        SettingsManager settings = Add<SettingsManager>(pages[5]);
+        foreach (string[] p in Toggles.Select(t => t.Split('>')))
+        {
+            GameObject toggle = NewButton(settings, p[0], settings, p[0]);
+            if (p.Length > 1) Place(settings, toggle, p[1]);
+            if (p.Length > 2) covers[Place(settings, settings, p[2])] = toggle;
+        }
+        InitSettingsPanel init = Add<InitSettingsPanel>(pages[5]);
+        init.cloudSaveButton = Opener(init, "cloudSaveButton", ui.blackbg, cloud.gameObject).GetComponent<Button>();
+        init.cloudSaveImage = init.cloudSaveButton.GetComponent<Image>();
 
         // Every other script of the game on its own object.
         HashSet<Type> present = new HashSet<Type>(made.SelectMany(g => g.GetComponents<MonoBehaviour>()).Select(c => c.GetType()).Concat(Intro));
         foreach (Type t in Game.GetTypes().Where(t => typeof(MonoBehaviour).IsAssignableFrom(t) && !t.IsAbstract && !present.Contains(t)))
             Obj(t.Name, null, t);
         FillAll();
-        wired.Clear();
         WireButtons();
     }
 
@@ -357,6 +450,7 @@ public static class Scenes
         TechManager tm = Fill(Add<TechManager>(page), true);
         tm.tableContent = Obj("TableContent", tm);
         tm.newTechPanel = Hide(Obj("NewTechPanel", tm, typeof(Image)));
+        Place(tm, NewButton(SelectedPanel(tm, "selUpgButton", "notSelectedText"), "SellButton", tm, "clickedSellButton"), "selSellButtonCost");
         ui.popupPanels.Add(tm.newTechPanel);
         for (int i = 0; i < Techs.Length; i++)
         {
@@ -383,6 +477,7 @@ public static class Scenes
         BadgeManager bm = Fill(Add<BadgeManager>(page), true);
         bm.tableContent = Obj("TableContent", bm);
         bm.newTechPanel = Hide(Obj("NewBadgePanel", bm, typeof(Image)));
+        Place(bm, NewButton(SelectedPanel(bm, "selUpgButton", "notSelectedText"), "SellButton", bm, "clickedSellBadgeButton"), "selSellButtonCost");
         ui.popupPanels.Add(bm.newTechPanel);
         for (int i = 0; i < Badges.Length; i++)
         {
@@ -405,6 +500,7 @@ public static class Scenes
     {
         SkillTreeManager stm = Fill(Add<SkillTreeManager>(page), true);
         stm.selectedBg = Hide(Obj("SelectedBg", stm, typeof(Image)));
+        SelectedPanel(stm, "upgButton", "noneSelPanel");
         for (int i = 0; i < 22; i++)
         {
             SkillTreeSkill s = Add<SkillTreeSkill>(stm, "Skill " + i, typeof(Image), typeof(Button));
@@ -421,8 +517,10 @@ public static class Scenes
         IAPPanelPremiums prem = Add<IAPPanelPremiums>(page);
         prem.mobileView = Obj("mobileView", prem);
         prem.kongView = Obj("kongView", prem);
-        prem.gameSpeedKong = Obj("gameSpeedKong", prem.kongView, typeof(Image), typeof(Button));
-        prem.emeraldsKong = Obj("emeraldsKong", prem.kongView, typeof(Image), typeof(Button));
+        IAPManagerKong kong = Object.FindObjectsOfType<IAPManagerKong>(true)[0];
+        prem.gameSpeedKong = NewButton(prem.kongView, "gameSpeedKong", kong, "buy2xGameSpeed");
+        prem.emeraldsKong = NewButton(prem.kongView, "emeraldsKong", kong, "clickedBuyItemButton", "3xemeralds");
+        NewButton(prem, "previewButton", prem, "clickedPreviewButton");
         string[] buttons = { "speed2xButton", "emeralds3xButton", "skipAdsButton", "x2AdsRewardButton" };
         string[] ids = { "idlehd.2xspeed", "3xemeralds", "skipads", "2xadrewards" };
         for (int i = 0; i < ids.Length; i++)
@@ -432,6 +530,7 @@ public static class Scenes
             Buy(b, ids[i]);
         }
         IAPPanelGems gems = Add<IAPPanelGems>(page);
+        Place(gems, Place(gems, Place(gems, gems, "mobileView"), "tjButton"), "tjButtonText");
         Fill(gems);
         foreach (string id in Products)
             Buy(Obj("Gem Pack " + id, gems.mobileView, typeof(Image), typeof(Button)), id);

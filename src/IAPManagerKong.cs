@@ -2,7 +2,8 @@ using Stores;
 using UnityEngine;
 
 /// <summary>
-/// The web build's purchase of 2x game speed through the web store.
+/// The web build's purchases (2x game speed, 3x emeralds, epic skins) through the web store, which
+/// sells the app stores' products under the same ids; a bought one is granted as there.
 /// </summary>
 public class IAPManagerKong : MonoBehaviour
 {
@@ -15,19 +16,11 @@ public class IAPManagerKong : MonoBehaviour
 
     public void buy2xGameSpeed()
     {
-        WebStore.BuyItem("2xgamespeed", OnBought, OnFailed);
+        clickedBuyItemButton("idlehd.2xspeed");
     }
 
-    private void OnBought(string itemId)
+    public void clickedBuyItemButton(string itemId)
     {
-        Debug.Log("purchased " + itemId);
-        GameManager.Instance.iap2xGameSpeed = true;
-        GameManager.Instance.settings2xGameSpeed = true;
-        DataManager.Instance.saveData(false);
-    }
-
-    private void OnFailed(string reason)
-    {
-        Debug.Log("purchase of 2x game speed failed: " + reason);
+        WebStore.BuyItem(itemId, IAPManagerMobile.Instance.grantProduct, reason => Debug.Log("purchase of " + itemId + " failed: " + reason));
     }
 }

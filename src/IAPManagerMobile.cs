@@ -25,10 +25,11 @@ public class IAPManagerMobile : MonoBehaviour
 
     public void clickedBuyProductButton(string productId)
     {
-        StoreController.InitiatePurchase(productId, OnPurchased, OnPurchaseFailed);
+        StoreController.InitiatePurchase(productId, grantProduct, OnPurchaseFailed);
     }
 
-    private void OnPurchased(string productId)
+    // A paid product, from the app store or the web store (IAPManagerKong).
+    public void grantProduct(string productId)
     {
         Debug.Log("purchased " + productId);
         GameManager gm = GameManager.Instance;

@@ -7,16 +7,18 @@ using Xunit;
 public class CloudTests
 {
     const string Accounts = "playfab-accounts.txt";
+    // The settings tab's cloud-save button opens the panel.
+    const string Open = "click ButtonHeaderMenu#6\nclick InitSettingsPanel.cloudSaveButton\n";
 
     static string create(Play play, string email, string password)
     {
-        return play.Do("type CloudSavePanel.createUserInput " + email + "\ntype CloudSavePanel.createPassInput " + password
+        return play.Do(Open + "type CloudSavePanel.createUserInput " + email + "\ntype CloudSavePanel.createPassInput " + password
             + "\nclick CloudSavePanel.clickedCreateButton\nshow CloudSavePanel");
     }
 
     static string load(Play play, string email, string password)
     {
-        return play.Do("type CloudSavePanel.loadUserInput " + email + "\ntype CloudSavePanel.loadPassInput " + password
+        return play.Do(Open + "type CloudSavePanel.loadUserInput " + email + "\ntype CloudSavePanel.loadPassInput " + password
             + "\nclick CloudSavePanel.clickedLoadButton\nshow CloudSavePanel");
     }
 
@@ -44,7 +46,7 @@ public class CloudTests
 
             play.Restart();
             Assert.True(LoginManager.Instance.isLoggedInCloud);
-            Assert.Contains("loggedInPanel: shown", play.Do("type CloudSavePanel.loadUserInput x\nshow CloudSavePanel"));
+            Assert.Contains("loggedInPanel: shown", play.Do(Open + "show CloudSavePanel"));
         }
     }
 
@@ -80,7 +82,7 @@ public class CloudTests
         using (Play play = new Play())
         {
             create(play, "rex@mail.com", "secret1");
-            play.Do("type CommUpdateMenu.commNameField Rex\nclick CommUpdateMenu.clickedExitButton");
+            play.Do("click CommanderMenu.clickedThis\ntype CommUpdateMenu.commNameField Rex\nclick CommUpdateMenu.clickedExitButton");
             play.Until(() => Play.gm.enemyWaveNum >= 3);
             wave = Play.gm.enemyWaveNum;
             dir = play.dir;
@@ -93,7 +95,7 @@ public class CloudTests
             Assert.Equal(wave, Play.gm.enemyWaveNum);
             Assert.Equal("Rex", Play.gm.commName);
             Assert.True(LoginManager.Instance.isLoggedInCloud);
-            Assert.Contains("Email: rex@mail.com", other.Do("type CloudSavePanel.loadUserInput x\nshow CloudSavePanel"));
+            Assert.Contains("Email: rex@mail.com", other.Do(Open + "show CloudSavePanel"));
 
             // The next start on that device logs in with the device and keeps the loaded game.
             other.Restart();
@@ -115,7 +117,7 @@ public class CloudTests
             Assert.Contains("cantPlayText: \"Not Connected to Server\"", o);
             Assert.Contains("uiButtonTimer: \"N/A\"", o);
             Assert.Contains("playButton: hidden", o);
-            Assert.Contains("notConnectedPanel: shown", play.Do("type CloudSavePanel.createUserInput x\nshow CloudSavePanel"));
+            Assert.Contains("notConnectedPanel: shown", play.Do(Open + "show CloudSavePanel"));
         }
     }
 }

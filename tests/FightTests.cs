@@ -174,7 +174,7 @@ public class FightTests
     {
         using (Play play = new Play())
         {
-            string o = play.Do("tap Hero#1\nclick CombatStylePanel.clickedButton 2\nshow CombatStylePanel");
+            string o = play.Do("tap Hero#1\nclick CombatStyleButton\nclick CombatStylePanel.clickedButton 2\nshow CombatStylePanel");
             Assert.Equal(2, hero1.battleStyle);
             Assert.Contains("check3: shown", o);
             Assert.Contains("check1: hidden", o);
@@ -204,6 +204,7 @@ public class FightTests
             play.Until(() => em.enemyList.Count == 1);
             Assert.Equal(1, u.onWaveNum);
             Assert.Contains("waveDesc: \"Evil Monsters!\"", play.Do("show EnemyOverviewMenu"));
+            Assert.Contains("(button hidden)", play.Do("click TheUnderground.clickedPlayButton"));
             play.Until(() => u.onWaveNum >= 3);
             Assert.Equal(u.rewardDmgAura + u.rewardHpAura + u.rewardGoldAura, u.onWaveNum - 1);
 
@@ -256,6 +257,8 @@ public class FightTests
             Assert.Equal(0, Play.gm.gemsAmt);
             Assert.Contains("uiButtonTimer: \"Play!\"", o);
             Assert.Contains("playButton: shown", o);
+            Assert.Contains("(button hidden)", play.Do("click PirateRaid.clickedReplayButton"));
+            Assert.Equal(0, Play.gm.gemsAmt);
         }
     }
 }

@@ -215,7 +215,7 @@ public class ProgressTests
         {
             gm.enemyWaveNum = gm.statHighestWave = 51;
             gm.tech22Lvl = 5;
-            play.Do("click PrestigePanel.clickedPartialButton");
+            play.Do("click PrestigeButton\nclick PrestigePanel.clickedPartialButton");
             PrestigePanel panel = Object.FindObjectsOfType<PrestigePanel>(true)[0];
             Assert.Equal("Back to wave 7", panel.partialResetWaveText.text);
             Assert.Equal("+5 skillpoints", panel.spAmtText.text);
@@ -238,7 +238,7 @@ public class ProgressTests
         using (Play play = new Play())
         {
             gm.enemyWaveNum = gm.statHighestWave = 120;
-            play.Do("click PrestigePanel.clickedFullButton");
+            play.Do("click PrestigeButton\nclick PrestigePanel.clickedFullButton");
             PrestigePanel panel = Object.FindObjectsOfType<PrestigePanel>(true)[0];
             Assert.False(panel.earlyPrestigeButton.activeSelf);
             Assert.Equal("+11 skillpoints", panel.spAmtText.text);
@@ -254,11 +254,27 @@ public class ProgressTests
     }
 
     [Fact]
+    public void BelowWave100TheEarlyPrestigeButtonGoesBackToWaveOne()
+    {
+        using (Play play = new Play())
+        {
+            gm.enemyWaveNum = gm.statHighestWave = 51;
+            string o = play.Do("click PrestigeButton\nshow PrestigePanel\nshow UIManager");
+            Assert.Contains("earlyPrestigeButton: shown", o);
+            Assert.Contains("blackbg: shown", o);
+            play.Do("click PrestigePanel.earlyPrestigeButton");
+            play.Until(() => !gm.prestigePause);
+            Assert.Equal(1, gm.enemyWaveNum);
+            Assert.Equal(5, gm.spAmt);
+        }
+    }
+
+    [Fact]
     public void CommanderIsRenamedAndLevelsUp()
     {
         using (Play play = new Play())
         {
-            play.Do("type CommUpdateMenu.commNameField Rex\nclick CommUpdateMenu.clickedExitButton");
+            play.Do("click CommanderMenu.clickedThis\ntype CommUpdateMenu.commNameField Rex\nclick CommUpdateMenu.clickedExitButton");
             Assert.Equal("Private Rex", Object.FindObjectsOfType<CommanderMenu>()[0].commName.text);
             Assert.False(UIManager.Instance.updateCommPanel.activeSelf);
 

@@ -13,13 +13,6 @@ public class ShopTests
 {
     static readonly DateTime friday = new DateTime(2026, 12, 18, 12, 0, 0);
 
-    // Presses a button that is wired to no handler of a component (the gem packs), by its name.
-    static string Press(Play play, string name)
-    {
-        Button[] all = Object.FindObjectsOfType<Button>(true);
-        return play.Do("click Button#" + (Array.FindIndex(all, b => b.gameObject.name == name) + 1));
-    }
-
     static bool Green(GameObject button) { return button.GetComponent<Image>().color == UIManager.colorGreen; }
 
     [Fact]
@@ -51,7 +44,7 @@ public class ShopTests
             play.Do("click ButtonHeaderMenu#5");
             int gems = Play.gm.gemsAmt;
             play.Do("click IAPPanelPremiums.emeralds3xButton\nclick IAPPanelPremiums.x2AdsRewardButton");
-            Press(play, "Gem Pack gems5");
+            play.Do("click IAPManagerMobile.clickedBuyProductButton gems5");
             Assert.False(Play.gm.iap3xEmeralds || Play.gm.iap2xAdRewards);
             Assert.Equal(gems, Play.gm.gemsAmt);
             string shown = play.Do("show IAPPanelPremiums");
@@ -77,7 +70,7 @@ public class ShopTests
     }
 
     [Fact]
-    public void WebBuildShowsTheWebViewAndBuysSpeedThroughTheWebStore()
+    public void WebBuildBuysThroughTheWebStoreAndLocksTheCloudSave()
     {
         using (Play play = new Play("WebGLPlayer"))
         {
@@ -93,6 +86,17 @@ public class ShopTests
             Assert.True(Play.gm.iap2xGameSpeed);
             Assert.Contains("gameSpeedIapButtonKong: hidden", play.Do("show SettingsManager"));
             Assert.Contains("gameSpeedKong: hidden", play.Do("click ButtonHeaderMenu#5\nshow IAPPanelPremiums"));
+            play.Do("click IAPPanelPremiums.emeraldsKong");
+            Assert.False(Play.gm.iap3xEmeralds);
+            Stores.WebStore.ApproveNextPurchase();
+            play.Do("click IAPPanelPremiums.emeraldsKong");
+            Assert.True(Play.gm.iap3xEmeralds);
+            // The web store's epic skins button lies over the app store's.
+            Assert.Contains("(button hidden)", play.Do("click IAPPanelPremiums.clickedPreviewButton\nclick HeroSkinsPanel.epicButton"));
+            Stores.WebStore.ApproveNextPurchase();
+            play.Do("click HeroSkinsPanel.epicButtonKong");
+            Assert.True(Play.gm.iapEpicSkins && Play.gm.settingsEpicSkins);
+            Assert.Contains("(button disabled)", play.Do("click ButtonHeaderMenu#6\nclick InitSettingsPanel.cloudSaveButton"));
         }
     }
 
@@ -111,7 +115,7 @@ public class ShopTests
             Assert.Contains("[offer wall] Offerwall shown", play.Do("click TapjoyManager.clickedViewOfferwallButton"));
             StoreController.ApproveNextPurchase();
             int gems = Play.gm.gemsAmt;
-            Press(play, "Gem Pack gems1");
+            play.Do("click IAPManagerMobile.clickedBuyProductButton gems1");
             Assert.Equal(gems + 200, Play.gm.gemsAmt);
         }
     }
@@ -127,14 +131,14 @@ public class ShopTests
             Assert.Contains("desc5: hidden", shown);
             StoreController.ApproveNextPurchase();
             int gems = Play.gm.gemsAmt;
-            Press(play, "Gem Pack gems2");
+            play.Do("click IAPManagerMobile.clickedBuyProductButton gems2");
             Assert.Equal(gems + 2200, Play.gm.gemsAmt);
             // The day ends while the tab stays open: the sale ends with it.
             Play.gm.currServerTime = friday.AddDays(1);
             shown = play.Do("wait 3\nshow IAPPanelGems");
             Assert.Contains("sale5: hidden", shown);
             StoreController.ApproveNextPurchase();
-            Press(play, "Gem Pack gems2");
+            play.Do("click IAPManagerMobile.clickedBuyProductButton gems2");
             Assert.Equal(gems + 3300, Play.gm.gemsAmt);
         }
         using (Play play = new Play(offline: true))
@@ -145,7 +149,7 @@ public class ShopTests
             Assert.Contains("desc1: shown", shown);
             StoreController.ApproveNextPurchase();
             int gems = Play.gm.gemsAmt;
-            Press(play, "Gem Pack gems1");
+            play.Do("click IAPManagerMobile.clickedBuyProductButton gems1");
             Assert.Equal(gems + 200, Play.gm.gemsAmt);
         }
     }
@@ -245,10 +249,10 @@ public class ShopTests
     {
         using (Play play = new Play())
         {
-            Assert.Contains("(button disabled)", play.Do("click SettingsManager.clickedPreviewButton\nclick HeroSkinsPanel.clickedBuyRare"));
+            Assert.Contains("(button disabled)", play.Do("click ButtonHeaderMenu#6\nclick SettingsManager.clickedPreviewButton\nclick HeroSkinsPanel.clickedBuyRare"));
             play.Do("click HeroSkinsPanel.clickedExitButton");
             Play.gm.gemsAmt = 1600;
-            play.Do("click SettingsManager.clickedPreviewButton\nclick HeroSkinsPanel.clickedBuyRare");
+            play.Do("click ButtonHeaderMenu#6\nclick SettingsManager.clickedPreviewButton\nclick HeroSkinsPanel.clickedBuyRare");
             Assert.Equal(100, Play.gm.gemsAmt);
             Assert.True(Play.gm.iapRareSkins && Play.gm.settingsRareSkins);
             HeroManager hm = HeroManager.Instance;
@@ -258,7 +262,7 @@ public class ShopTests
             Assert.Contains("rareSkinsCheck: shown", play.Do("click ButtonHeaderMenu#6\nshow SettingsManager"));
             // Epic skins are bought in the app store and take the rare ones' place.
             StoreController.ApproveNextPurchase();
-            play.Do("click SettingsManager.clickedPreviewButton\nclick HeroSkinsPanel.epicButton");
+            play.Do("click ButtonHeaderMenu#6\nclick SettingsManager.clickedPreviewButton\nclick HeroSkinsPanel.epicButton");
             Assert.True(Play.gm.iapEpicSkins && Play.gm.settingsEpicSkins && !Play.gm.settingsRareSkins);
             Assert.All(hm.skinList3, s => Assert.True(s.activeSelf));
             Assert.All(hm.skinList2, s => Assert.False(s.activeSelf));

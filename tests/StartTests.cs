@@ -25,7 +25,7 @@ public class StartTests
         using (Play play = new Play())
         {
             play.Until(() => Play.gm.enemyWaveNum >= 2);
-            play.Do("type CommUpdateMenu.commNameField Rex\nclick CommUpdateMenu.clickedExitButton");
+            play.Do("click CommanderMenu.clickedThis\ntype CommUpdateMenu.commNameField Rex\nclick CommUpdateMenu.clickedExitButton");
             int wave = Play.gm.enemyWaveNum;
             double gold = Play.gm.goldAmt;
             play.Restart();
@@ -33,6 +33,24 @@ public class StartTests
             Assert.Equal(gold, Play.gm.goldAmt, 6);
             Assert.Equal("Rex", Play.gm.commName);
             Assert.Equal(1, HeroManager.Instance.hero1.level);
+        }
+    }
+
+    [Fact]
+    public void TypedCommandsReachOnlyWhatThePlayerSees()
+    {
+        using (Play play = new Play())
+        {
+            Assert.Contains("error: no button of the scene calls TapjoyManager.HandleEarnedCurrency", play.Do("click TapjoyManager.HandleEarnedCurrency Gems 1"));
+            // Play waits in the mini-game's hidden pregame panel; the name field in the closed commander panel.
+            Assert.Contains("(button hidden)", play.Do("click TheUnderground.clickedPlayButton"));
+            Assert.Contains("(field hidden)", play.Do("type CommUpdateMenu.commNameField Rex"));
+            // With no tech selected its panel lies under a cover; the epic skins toggle under their buy button.
+            Assert.Contains("(button hidden)", play.Do("click TechManager.clickedSellButton"));
+            Assert.Contains("(button hidden)", play.Do("click ButtonHeaderMenu#6\nclick SettingsManager.clickedEpicSkins"));
+            Assert.Equal(0, Play.gm.gemsAmt);
+            Assert.False(Play.gm.settingsEpicSkins || TheUnderground.Instance.loadingMiniGame);
+            Assert.Equal("Nobody", Play.gm.commName);
         }
     }
 }
