@@ -40,19 +40,21 @@ public class FightTests
             Assert.Contains("waveNum: \"Wave 1\"", o);
             Assert.Contains("dpsText: \"1\"", o);
             Assert.Contains("hpText: \"10\"", o);
+            Assert.Contains("farmCheck: hidden", o);
 
             // Only the middle coin of a kill pays.
             play.Until(() => Play.gm.goldAmt > 0);
             Assert.Equal(Play.gm.getActGoldDrop(false, false), Play.gm.goldAmt);
 
-            play.Do("click EnemyOverviewMenu.clickedFarmButton");
+            Assert.Contains("farmCheck: shown", play.Do("click EnemyOverviewMenu.clickedFarmButton\nshow EnemyOverviewMenu"));
             Assert.True(Play.gm.isFarmingWave);
             play.Until(() => Play.gm.commCurrExp >= 12);
             Assert.Equal(1, Play.gm.enemyWaveNum);
             // The cleared wave came again: ten more foes, two of them already down.
             Assert.Equal(20 - Play.gm.commCurrExp, em.enemyList.Count);
 
-            play.Do("click EnemyOverviewMenu.clickedFarmButton");
+            // The settings' farm toggle turns it off, and the mark with it.
+            Assert.Contains("farmCheck: hidden", play.Do("click ButtonHeaderMenu#6\nclick SettingsManager.clickedFarm\nshow EnemyOverviewMenu"));
             Assert.False(Play.gm.isFarmingWave);
             play.Until(() => Play.gm.enemyWaveNum == 2);
         }
@@ -259,6 +261,22 @@ public class FightTests
             Assert.Contains("playButton: shown", o);
             Assert.Contains("(button hidden)", play.Do("click PirateRaid.clickedReplayButton"));
             Assert.Equal(0, Play.gm.gemsAmt);
+        }
+    }
+
+    [Theory]
+    [InlineData("TheUnderground", 151)]
+    [InlineData("PirateRaid", 501)]
+    public void QuittingDuringAMiniGameSavesThePlayersTeam(string game, int wave)
+    {
+        using (Play play = new Play())
+        {
+            foreach (Hero h in HeroManager.Instance.heroList.Take(6)) h.level = 1;
+            Play.gm.enemyWaveNum = Play.gm.statHighestWave = wave;
+            play.Do("click " + game + ".clickedUIButton\nclick " + game + ".clickedPlayButton");
+            play.Until(() => Play.gm.activeHeroes.Count == 5);
+            play.Restart();
+            Assert.Equal(new[] { hero1 }, Play.gm.activeHeroes);
         }
     }
 }
