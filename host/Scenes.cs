@@ -530,7 +530,10 @@ public static class Scenes
             Buy(b, ids[i]);
         }
         IAPPanelGems gems = Add<IAPPanelGems>(page);
-        Place(gems, Place(gems, Place(gems, gems, "mobileView"), "tjButton"), "tjButtonText");
+        // The phone view holds the offer-wall button, the prices and the Friday sale labels.
+        GameObject phone = Place(gems, gems, "mobileView");
+        Place(gems, Place(gems, phone, "tjButton"), "tjButtonText");
+        Place(gems, phone, "desc1", "desc2", "desc3", "desc4", "desc5", "sale1", "sale2", "sale3", "sale4", "sale5");
         Fill(gems);
         foreach (string id in Products)
             Buy(Obj("Gem Pack " + id, gems.mobileView, typeof(Image), typeof(Button)), id);
