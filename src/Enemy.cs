@@ -56,22 +56,23 @@ public class Enemy : MonoBehaviour
             SoundManager.Instance.playBoss();
     }
 
-    // The mini-games' enemies grow per wave by the same tiers as their starting strength.
-    static double nextWaveDps(double dps, int wave)
+    // One step of the enemy DPS curve, as in TheUnderground.getInitEnemyDps: the wave's float
+    // multiplier, rounded, +1 when it stalls. GameManager's wave growth and the mini-games use it.
+    public static double nextWaveDps(double dps, int wave)
     {
-        double mult;
+        float mult;
         if (wave > 2000)
-            mult = wave % 25 == 0 ? 1.7 : 1.155;
+            mult = wave % 25 == 0 ? 1.7f : 1.155f;
         else if (wave > 1000)
-            mult = wave % 25 == 0 ? 1.65 : 1.14;
+            mult = wave % 25 == 0 ? 1.65f : 1.14f;
         else if (wave > 500)
-            mult = wave % 25 == 0 ? 1.675 : 1.145;
+            mult = wave % 25 == 0 ? 1.675f : 1.145f;
         else if (wave > 200)
-            mult = wave % 25 == 0 ? 1.7 : 1.15;
+            mult = wave % 25 == 0 ? 1.7f : 1.15f;
         else if (wave > 50)
-            mult = wave % 25 == 0 ? 1.725 : 1.155;
+            mult = wave % 25 == 0 ? 1.725f : 1.155f;
         else
-            mult = wave % 50 == 0 ? 1.75 : 1.16;
+            mult = wave % 50 == 0 ? 1.75f : 1.16f;
 
         double next = Math.Round(dps * mult);
         return next == dps ? dps + 1 : next;

@@ -179,26 +179,11 @@ public class GameManager : MonoBehaviour
 		}
 	}
 
-	// The per-wave growth of TheUnderground.getInitEnemyDps, multiplied up to the wave (1 at wave 1).
+	// The steps of TheUnderground.getInitEnemyDps (Enemy.nextWaveDps) up to the wave (1 at wave 1).
 	double getGrowth(int wave)
 	{
 		while (growth.Count <= wave) {
-			int i = growth.Count - 1;
-			float mult;
-			if (i > 2000) {
-				mult = i % 25 == 0 ? 1.7f : 1.155f;
-			} else if (i > 1000) {
-				mult = i % 25 == 0 ? 1.65f : 1.14f;
-			} else if (i > 500) {
-				mult = i % 25 == 0 ? 1.675f : 1.145f;
-			} else if (i > 200) {
-				mult = i % 25 == 0 ? 1.7f : 1.15f;
-			} else if (i > 50) {
-				mult = i % 25 == 0 ? 1.725f : 1.155f;
-			} else {
-				mult = i % 50 == 0 ? 1.75f : 1.16f;
-			}
-			growth.Add(growth[i] * mult);
+			growth.Add(Enemy.nextWaveDps(growth[growth.Count - 1], growth.Count - 1));
 		}
 		return growth[wave];
 	}

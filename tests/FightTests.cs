@@ -15,13 +15,16 @@ public class FightTests
         using (Play play = new Play())
         {
             Play.gm.enemyWaveNum = 9;
+            // Strong enough for the wave 10 boss's 1,000 HP.
+            Play.gm.iap3xDpsHpBonus = 9;
             play.Until(() => Play.gm.enemyWaveNum == 10 && em.enemyList.Count > 0);
             string o = play.Do("show EnemyOverviewMenu");
             Assert.Single(em.enemyList);
             Assert.True(em.enemyList[0].isBoss);
             Assert.Contains("waveNum: \"Wave 10\"", o);
             Assert.Contains("waveDesc: \"BOSS\"", o);
-            Assert.Contains("hpText: \"" + em.enemyList[0].maxHp.ToString("0") + "\"", o);
+            // 100 times wave 10's growth of 10.
+            Assert.Contains("hpText: \"1.00K\"", o);
             Assert.Equal(Play.gm.getActEnemyHp(true), em.enemyList[0].maxHp);
 
             play.Until(() => Play.gm.enemyWaveNum == 11 && em.enemyList.Count == 10);
