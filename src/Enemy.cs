@@ -17,6 +17,8 @@ public class Enemy : MonoBehaviour
     public bool isInGameArea;
     public Vector3 startPos;
     public SpriteRenderer spriteRender0;
+    // Set by a hero's Paralysis: while above 0 the enemy neither walks nor attacks.
+    public float stunTimer;
 
     float moveSpeed = 3f;
     float attackTimer;
@@ -80,7 +82,8 @@ public class Enemy : MonoBehaviour
 
     void Update()
     {
-        if (currHp <= 0)
+        stunTimer = Math.Max(0, stunTimer - Time.deltaTime);
+        if (currHp <= 0 || stunTimer > 0)
             return;
 
         if (!isInGameArea)
@@ -161,7 +164,8 @@ public class Enemy : MonoBehaviour
                         break;
                     CoinDrop coin = obj.GetComponent<CoinDrop>();
                     coin.coinNum = i;
-                    coin.coinAmt = i == 1 ? GameManager.Instance.getActGoldDrop(isBoss, false) : 0;
+                    // Tech 8 gives a 0.5% a level chance of double gold.
+                    coin.coinAmt = i == 1 ? GameManager.Instance.getActGoldDrop(isBoss, false) * (UnityEngine.Random.Range(0f, 100f) < GameManager.Instance.tech8Lvl * 0.5f ? 2 : 1) : 0;
                     coin.fromEnemy = this;
                     coin.isBoss = isBoss;
                     obj.transform.position = transform.position;

@@ -4,7 +4,7 @@ using UnityEngine;
 /// <summary>
 /// One hero of the roster. While in the team (isActiveHero) and alive it fights by itself: a floor
 /// tap order is walked first, otherwise it picks an enemy by its stance, walks into range and hits
-/// it once a second.
+/// it, once a second before attack speed bonuses.
 /// </summary>
 public class Hero : MonoBehaviour
 {
@@ -38,7 +38,6 @@ public class Hero : MonoBehaviour
     public float activeSkill2ActiveTimer;
     public float activeSkill2CooldownTimer;
 
-    float moveSpeed = 2.5f;
     float attackTimer;
     float manaTimer;
 
@@ -71,17 +70,22 @@ public class Hero : MonoBehaviour
         if (!isActiveHero || currHp <= 0)
             return;
 
+        // Mana +1 each 0.5 s, faster by tech 10 (1% a level) and, for mages, Clarity (0.5% a level).
+        GameManager gm = GameManager.Instance;
+        float manaTime = 0.5f / (1 + gm.tech10Lvl * 0.01f + (heroType == 2 ? gm.treeMage3Lvl * 0.005f : 0));
         manaTimer += Time.deltaTime;
-        if (manaTimer >= 0.5f)
+        if (manaTimer >= manaTime)
         {
-            manaTimer = 0;
+            manaTimer -= manaTime;
             if (currMana < getActMaxMana())
                 currMana++;
         }
 
+        // Move speed 2.5, faster by tech 11 (1% a level) and badge 17 (2% a level).
+        float step = 2.5f * (1 + gm.tech11Lvl * 0.01f + gm.badge17Lvl * 0.02f) * Time.deltaTime;
         if (clickedToMove)
         {
-            transform.position = Vector3.MoveTowards(transform.position, targetPosition, moveSpeed * Time.deltaTime);
+            transform.position = Vector3.MoveTowards(transform.position, targetPosition, step);
             if ((transform.position - targetPosition).magnitude < 0.01f)
                 clickedToMove = false;
             return;
@@ -97,14 +101,16 @@ public class Hero : MonoBehaviour
         float range = heroType == 0 ? 1f : 5f;
         if ((target.transform.position - transform.position).magnitude > range)
         {
-            transform.position = Vector3.MoveTowards(transform.position, target.transform.position, moveSpeed * Time.deltaTime);
+            transform.position = Vector3.MoveTowards(transform.position, target.transform.position, step);
             return;
         }
 
+        // A hit a second, faster by badge 16 (2% a level).
+        float attackTime = 1f / (1 + gm.badge16Lvl * 0.02f);
         attackTimer += Time.deltaTime;
-        if (attackTimer >= 1f)
+        if (attackTimer >= attackTime)
         {
-            attackTimer = 0;
+            attackTimer -= attackTime;
             attack(target);
         }
     }
@@ -146,24 +152,45 @@ public class Hero : MonoBehaviour
         if (target.isBoss)
             dmg *= 1 + gm.treeAll7Lvl * 0.02;
 
-        // Base 1% plus tech 18, the crit chance badge and, for range heroes, the tree's Mystic Aim.
-        double critChance = 1 + gm.tech18Lvl * 0.5 + gm.badge2Lvl * 2 + (heroType == 1 ? gm.treeRange3Lvl * 0.5 : 0);
+        // Base 1% plus tech 18 and, for range heroes, the tree's Mystic Aim.
+        double critChance = 1 + gm.tech18Lvl * 0.5 + (heroType == 1 ? gm.treeRange3Lvl * 0.5 : 0);
         if (UnityEngine.Random.Range(0f, 100f) < critChance)
         {
-            dmg *= 2 * (1 + gm.badge1Lvl * 2.5 + gm.treeAll5Lvl * 0.1);
+            // 200% times tech 3, academia 3 and Demon Fury, as the stats table's crit damage row.
+            dmg *= 2 * (1 + gm.tech3Lvl * 0.1) * (1 + AcademiaManager.Instance.listAcademia[2].totalBonus * 0.01) * (1 + gm.treeAll5Lvl * 0.1);
             SoundManager.Instance.playCrit();
         }
         else
         {
             SoundManager.Instance.playHit();
         }
+
+        // Paralysis (melee, 0.2% a level) stuns the target for 2 s.
+        if (heroType == 0 && UnityEngine.Random.Range(0f, 100f) < gm.treeMelee5Lvl * 0.2f)
+            target.stunTimer = 2;
+        // Heavy Blast (melee, 0.5% a level), Explosive Arrow (range) and Fatal Touch (mage, 0.2% a
+        // level each) land the hit on every other enemy within 2 units of the target too.
+        float areaChance = heroType == 0 ? gm.treeMelee4Lvl * 0.5f : (heroType == 1 ? gm.treeRange5Lvl : gm.treeMage5Lvl) * 0.2f;
+        if (UnityEngine.Random.Range(0f, 100f) < areaChance)
+        {
+            foreach (Enemy enemy in EnemyManager.Instance.enemyList.ToArray())
+            {
+                if (enemy != target && (enemy.transform.position - target.transform.position).magnitude < 2)
+                    enemy.takeDamage(dmg, this);
+            }
+        }
         target.takeDamage(dmg, this);
     }
 
-    // Enemies call this.
+    // Enemies call this. Blocks (base 1%, tech 4 0.5% and badge 10 2% a level) and, for melee,
+    // Foresight's evasion (0.5% a level) stop a hit; tech 14 (1%) and badge 9 (3% a level) cut it.
     public void takeDamage(double dmg)
     {
-        currHp -= dmg;
+        GameManager gm = GameManager.Instance;
+        if (UnityEngine.Random.Range(0f, 100f) < 1 + gm.tech4Lvl * 0.5f + gm.badge10Lvl * 2
+            || heroType == 0 && UnityEngine.Random.Range(0f, 100f) < gm.treeMelee3Lvl * 0.5f)
+            return;
+        currHp -= dmg * (1 - gm.tech14Lvl * 0.01 - gm.badge9Lvl * 0.03);
         if (currHp <= 0)
         {
             GameManager.Instance.numAliveHeroes--;
@@ -184,11 +211,11 @@ public class Hero : MonoBehaviour
         return Math.Max(0.09, 0.99 - (tier - 1) * 0.9 / 29);
     }
 
-    // Commander, Runes of Power and the shop's 3x boosts count for DPS and HP alike.
+    // Commander, badges 1 and 6, Runes of Power and the shop's 3x boosts count for DPS and HP alike.
     double sharedBonus()
     {
         GameManager gm = GameManager.Instance;
-        return (1 + gm.commBonus * 0.01) * (1 + gm.badge6Lvl * 0.25) * (1 + gm.artifact1Lvl * 0.05) * gm.iap3xComboBonus * gm.iap3xDpsHpBonus;
+        return (1 + gm.commBonus * 0.01) * (1 + gm.badge1Lvl * 2.5) * (1 + gm.badge6Lvl * 0.25) * (1 + gm.artifact1Lvl * 0.05) * gm.iap3xComboBonus * gm.iap3xDpsHpBonus;
     }
 
     /// <summary>
@@ -252,16 +279,21 @@ public class Hero : MonoBehaviour
             return;
 
         currMana -= getActSkillCost(skill);
+        // Skills last 10 s, longer by badge 13 (3% a level). Cooldowns of 30 s and 60 s, shorter by
+        // tech 13 and tech 12 (1% a level) and, for mages, Holy Magics (0.5% a level).
+        GameManager gm = GameManager.Instance;
+        float duration = 10 * (1 + gm.badge13Lvl * 0.03f);
+        float cut = heroType == 2 ? gm.treeMage4Lvl * 0.005f : 0;
         if (skill == 1)
         {
-            activeSkill1ActiveTimer = 10;
-            activeSkill1CooldownTimer = 30;
+            activeSkill1ActiveTimer = duration;
+            activeSkill1CooldownTimer = 30 * (1 - gm.tech13Lvl * 0.01f - cut);
             SoundManager.Instance.playSkill1();
             return;
         }
 
-        activeSkill2ActiveTimer = 10;
-        activeSkill2CooldownTimer = 60;
+        activeSkill2ActiveTimer = duration;
+        activeSkill2CooldownTimer = 60 * (1 - gm.tech12Lvl * 0.01f - cut);
         SoundManager.Instance.playSkill2();
         if (this == HeroManager.Instance.hero15)
         {
@@ -275,7 +307,7 @@ public class Hero : MonoBehaviour
         {
             GameObject effect = Instantiate(skillEffectPrefab, transform.position, Quaternion.identity);
             effect.GetComponent<SkillParticlesFollow>().heroToFollow = this;
-            Destroy(effect, 10f);
+            Destroy(effect, duration);
         }
     }
 
