@@ -17,6 +17,8 @@ public class Enemy : MonoBehaviour
     public bool isInGameArea;
     public Vector3 startPos;
     public SpriteRenderer spriteRender0;
+    // Set by a hero's Paralysis: while above 0 the enemy neither walks nor attacks.
+    public float stunTimer;
 
     float moveSpeed = 3f;
     float attackTimer;
@@ -56,22 +58,23 @@ public class Enemy : MonoBehaviour
             SoundManager.Instance.playBoss();
     }
 
-    // The mini-games' enemies grow per wave by the same tiers as their starting strength.
-    static double nextWaveDps(double dps, int wave)
+    // One step of the enemy DPS curve, as in TheUnderground.getInitEnemyDps: the wave's float
+    // multiplier, rounded, +1 when it stalls. GameManager's wave growth and the mini-games use it.
+    public static double nextWaveDps(double dps, int wave)
     {
-        double mult;
+        float mult;
         if (wave > 2000)
-            mult = wave % 25 == 0 ? 1.7 : 1.155;
+            mult = wave % 25 == 0 ? 1.7f : 1.155f;
         else if (wave > 1000)
-            mult = wave % 25 == 0 ? 1.65 : 1.14;
+            mult = wave % 25 == 0 ? 1.65f : 1.14f;
         else if (wave > 500)
-            mult = wave % 25 == 0 ? 1.675 : 1.145;
+            mult = wave % 25 == 0 ? 1.675f : 1.145f;
         else if (wave > 200)
-            mult = wave % 25 == 0 ? 1.7 : 1.15;
+            mult = wave % 25 == 0 ? 1.7f : 1.15f;
         else if (wave > 50)
-            mult = wave % 25 == 0 ? 1.725 : 1.155;
+            mult = wave % 25 == 0 ? 1.725f : 1.155f;
         else
-            mult = wave % 50 == 0 ? 1.75 : 1.16;
+            mult = wave % 50 == 0 ? 1.75f : 1.16f;
 
         double next = Math.Round(dps * mult);
         return next == dps ? dps + 1 : next;
@@ -79,7 +82,8 @@ public class Enemy : MonoBehaviour
 
     void Update()
     {
-        if (currHp <= 0)
+        stunTimer = Math.Max(0, stunTimer - Time.deltaTime);
+        if (currHp <= 0 || stunTimer > 0)
             return;
 
         if (!isInGameArea)
@@ -160,7 +164,8 @@ public class Enemy : MonoBehaviour
                         break;
                     CoinDrop coin = obj.GetComponent<CoinDrop>();
                     coin.coinNum = i;
-                    coin.coinAmt = i == 1 ? GameManager.Instance.getActGoldDrop(isBoss, false) : 0;
+                    // Tech 8 gives a 0.5% a level chance of double gold.
+                    coin.coinAmt = i == 1 ? GameManager.Instance.getActGoldDrop(isBoss, false) * (UnityEngine.Random.Range(0f, 100f) < GameManager.Instance.tech8Lvl * 0.5f ? 2 : 1) : 0;
                     coin.fromEnemy = this;
                     coin.isBoss = isBoss;
                     obj.transform.position = transform.position;
