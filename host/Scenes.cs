@@ -366,7 +366,7 @@ public static class Scenes
             stats.listStatsCells.Add(row);
         }
         Add<MinigamesTable>(pages[3]); Add<ArtifactsTable>(pages[3]);
-        BuildShop(pages[4]);
+        BuildShop(pages[4], kong);
         SettingsManager settings = Add<SettingsManager>(pages[5]);
         foreach (string[] p in Toggles.Select(t => t.Split('>')))
         {
@@ -511,13 +511,12 @@ public static class Scenes
         }
     }
 
-    // The shop's premium and gem-pack buttons buy through the app store.
-    static void BuildShop(Transform page)
+    // The shop's premium and gem-pack buttons buy through the app store, the web view's through the web store.
+    static void BuildShop(Transform page, IAPManagerKong kong)
     {
         IAPPanelPremiums prem = Add<IAPPanelPremiums>(page);
         prem.mobileView = Obj("mobileView", prem);
         prem.kongView = Obj("kongView", prem);
-        IAPManagerKong kong = Object.FindObjectsOfType<IAPManagerKong>(true)[0];
         prem.gameSpeedKong = NewButton(prem.kongView, "gameSpeedKong", kong, "buy2xGameSpeed");
         prem.emeraldsKong = NewButton(prem.kongView, "emeraldsKong", kong, "clickedBuyItemButton", "3xemeralds");
         NewButton(prem, "previewButton", prem, "clickedPreviewButton");
