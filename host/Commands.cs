@@ -106,7 +106,8 @@ public static class Commands
     // On the screen: active, and not under a cover that the scene draws over it.
     static bool Shown(GameObject go)
     {
-        return go.activeInHierarchy && !Scenes.covers.Any(c => c.Key.activeInHierarchy && Under(go.transform, c.Value));
+        return go.activeInHierarchy && !Scenes.covers.Any(c => c.Key.activeInHierarchy && Under(go.transform, c.Value))
+            && !Scenes.screenCovers.Any(c => c.Key.activeInHierarchy && !c.Value.Any(over => Under(go.transform, over)));
     }
 
     static bool Under(Transform t, GameObject panel)

@@ -61,6 +61,9 @@ public static class Scenes
     internal static readonly Dictionary<(Component, string, object), List<Button>> wired = new Dictionary<(Component, string, object), List<Button>>();
     // What the scene draws over a panel while it is shown (cover -> panel): the panel's buttons can't be pressed then.
     internal static readonly Dictionary<GameObject, GameObject> covers = new Dictionary<GameObject, GameObject>();
+    // What the scene draws over the whole screen while it is shown (cover -> what it draws over the cover in
+    // turn): nothing else can be pressed then.
+    internal static readonly Dictionary<GameObject, List<GameObject>> screenCovers = new Dictionary<GameObject, List<GameObject>>();
 
     static void Wire(GameObject button, Component target, string method, object arg = null)
     {
@@ -264,6 +267,7 @@ public static class Scenes
         prefabs.Clear();
         wired.Clear();
         covers.Clear();
+        screenCovers.Clear();
         Add<GameManager>();
         UIManager ui = Add<UIManager>();
         Add<AchievementManager>(); Add<AcademiaManager>();
@@ -301,7 +305,11 @@ public static class Scenes
         BuildEnemies();
         // Updated before the mini-games, which clear the selection as they start.
         SelectedHeroMenu hero = Add<SelectedHeroMenu>();
-        for (int i = 1; i <= 2; i++) Place(hero, NewButton(hero, "AutocastButton" + i, hero, "clickedAutocastButton" + i), "autocastCheckImage" + i);
+        // The dead cover lies over the casts, autocasts and stances.
+        GameObject controls = Obj("Controls", hero);
+        covers[Place(hero, hero, "deadCover")] = controls;
+        Place(hero, controls, "castButton1", "cantCastButton1", "castButton2", "cantCastButton2", "stanceButton1", "stanceButton2", "stanceButton3", "stanceButton4");
+        for (int i = 1; i <= 2; i++) Place(hero, NewButton(controls, "AutocastButton" + i, hero, "clickedAutocastButton" + i), "autocastCheckImage" + i);
         ui.selectedHeroMenu = Hide(hero);
 
         TheUnderground under = Add<TheUnderground>();
@@ -328,6 +336,11 @@ public static class Scenes
         CloudSavePanel cloud = Add<CloudSavePanel>();
         cloud.blackBg = Hide(Obj("blackBg", cloud, typeof(Image)));
         cloud.invalidAccPanel = Hide(Obj("invalidAccPanel", cloud, typeof(Image), typeof(Button)));
+        // The not-connected page lies over the forms; the logged-in page shows once OnEnable finds an account.
+        GameObject forms = Obj("Forms", cloud);
+        Place(cloud, forms, "createUserInput", "createPassInput", "createAccButton", "loadUserInput", "loadPassInput", "loadAccButton");
+        covers[Place(cloud, cloud, "notConnectedPanel")] = forms;
+        Hide(Place(cloud, cloud, "loggedInPanel"));
         PrestigePanel prestige = Add<PrestigePanel>();
         NewButton(prestige, "PartialButton", prestige, "clickedPartialButton");
         NewButton(prestige, "FullButton", prestige, "clickedFullButton");
@@ -336,7 +349,7 @@ public static class Scenes
         // Opened from the selected-hero panel, and hidden with it.
         CombatStylePanel style = Add<CombatStylePanel>(hero);
         for (int i = 1; i <= 4; i++) Place(style, NewButton(style, "Style " + i, style, "clickedButton", i - 1), "check" + i);
-        Opener(hero, "CombatStyleButton", ui.blackbg, style.gameObject);
+        Opener(controls, "CombatStyleButton", ui.blackbg, style.gameObject);
         ui.popupPanels = new List<GameObject> { ui.updateCommPanel, ui.heroSkinsPanel, Hide(cloud), Hide(prestige), Hide(style) };
         // The Play, Refresh and can't-play buttons and the refresh text sit in the pregame panel.
         foreach (MonoBehaviour game in new MonoBehaviour[] { under, raid })
@@ -377,6 +390,11 @@ public static class Scenes
         InitSettingsPanel init = Add<InitSettingsPanel>(pages[5]);
         init.cloudSaveButton = Opener(init, "cloudSaveButton", ui.blackbg, cloud.gameObject).GetComponent<Button>();
         init.cloudSaveImage = init.cloudSaveButton.GetComponent<Image>();
+
+        // Over the whole screen: the black background (under the popups), the skins panel, the white fade.
+        screenCovers[ui.blackbg] = ui.popupPanels.Append(ui.blackbg).ToList();
+        screenCovers[ui.heroSkinsPanel] = new List<GameObject> { ui.heroSkinsPanel };
+        screenCovers[ui.prestigeWhiteBg] = new List<GameObject>();
 
         // Every other script of the game on its own object.
         HashSet<Type> present = new HashSet<Type>(made.SelectMany(g => g.GetComponents<MonoBehaviour>()).Select(c => c.GetType()).Concat(Intro));

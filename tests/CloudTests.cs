@@ -82,7 +82,7 @@ public class CloudTests
         using (Play play = new Play())
         {
             create(play, "rex@mail.com", "secret1");
-            play.Do("click CommanderMenu.clickedThis\ntype CommUpdateMenu.commNameField Rex\nclick CommUpdateMenu.clickedExitButton");
+            play.Do("click UIManager.closeBlackBg\nclick CommanderMenu.clickedThis\ntype CommUpdateMenu.commNameField Rex\nclick CommUpdateMenu.clickedExitButton");
             play.Until(() => Play.gm.enemyWaveNum >= 3);
             wave = Play.gm.enemyWaveNum;
             dir = play.dir;
@@ -113,11 +113,16 @@ public class CloudTests
             Assert.True(LoginManager.Instance.gameIsLoaded);
             Play.gm.enemyWaveNum = Play.gm.statHighestWave = 1001;
             Assert.Contains("cantPlayText: \"Not Connected to Server\"", play.Do("click TheUnderground.clickedUIButton\nshow TheUnderground"));
-            string o = play.Do("click PirateRaid.clickedUIButton\nshow PirateRaid");
+            string o = play.Do("click UIManager.closeBlackBg\nclick PirateRaid.clickedUIButton\nshow PirateRaid");
             Assert.Contains("cantPlayText: \"Not Connected to Server\"", o);
             Assert.Contains("uiButtonTimer: \"N/A\"", o);
             Assert.Contains("playButton: hidden", o);
-            Assert.Contains("notConnectedPanel: shown", play.Do(Open + "show CloudSavePanel"));
+            // The not-connected page lies over the forms, and no logged-in page shows.
+            o = play.Do("click UIManager.closeBlackBg\n" + Open + "show CloudSavePanel\ntype CloudSavePanel.loadUserInput rex@mail.com\nclick CloudSavePanel.clickedCreateButton");
+            Assert.Contains("notConnectedPanel: shown", o);
+            Assert.Contains("loggedInPanel: hidden", o);
+            Assert.Contains("(field hidden)", o);
+            Assert.Contains("(button hidden)", o);
         }
     }
 }

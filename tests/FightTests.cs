@@ -153,6 +153,14 @@ public class FightTests
             o = play.Do("click SelectedHeroMenu.clickedMaximizeButton\nshow SelectedHeroMenu");
             Assert.Contains("minimizeButton: shown", o);
             Assert.Equal(0, UIManager.Instance.selectedHeroMenu.transform.localPosition.y);
+
+            // The dead cover lies over the autocasts, stances and the combat style of a fallen hero.
+            hero1.currHp = 0;
+            o = play.Do("wait 0.02\nclick SelectedHeroMenu.clickedAutocastButton2\nclick SelectedHeroMenu.clickedStanceButton 0\nclick CombatStyleButton\nshow SelectedHeroMenu");
+            Assert.Contains("deadCover: shown", o);
+            Assert.Equal(3, o.Split("(button hidden)").Length - 1);
+            Assert.Equal(2, hero1.activeSkillAutocastNum);
+            Assert.Equal(3, hero1.battleStyle);
         }
     }
 
@@ -254,11 +262,11 @@ public class FightTests
             Assert.Contains("uiButtonTimer: \"3h ", o);
 
             Play.gm.gemsAmt = 149;
-            o = play.Do("click PirateRaid.clickedUIButton\nshow PirateRaid");
+            o = play.Do("click UIManager.closeBlackBg\nclick PirateRaid.clickedUIButton\nshow PirateRaid");
             Assert.Contains("replayText: \"Refreshing:\\n3h ", o);
             Assert.Contains("(button disabled)", play.Do("click PirateRaid.clickedReplayButton"));
             Play.gm.gemsAmt = 150;
-            o = play.Do("click PirateRaid.clickedUIButton\nclick PirateRaid.clickedReplayButton\nshow PirateRaid");
+            o = play.Do("click UIManager.closeBlackBg\nclick PirateRaid.clickedUIButton\nclick PirateRaid.clickedReplayButton\nshow PirateRaid");
             Assert.Equal(0, Play.gm.gemsAmt);
             Assert.Contains("uiButtonTimer: \"Play!\"", o);
             Assert.Contains("playButton: shown", o);

@@ -244,9 +244,11 @@ public class ProgressTests
             Assert.Equal("+11 skillpoints", panel.spAmtText.text);
             Assert.Equal("+" + UIManager.Instance.convertNumberFormat(gm.bpAmt.ToString("0")) + " blueprints", panel.bpAmtText.text);
             Assert.Equal(11, gm.spAmt);
-            play.Do("wait 1");
+            // The white fade lies over everything: no second prestige pays again.
+            Assert.Contains("(button hidden)", play.Do("wait 1\nclick PrestigeButton"));
             Assert.True(gm.prestigePause);
             play.Until(() => !gm.prestigePause);
+            Assert.Equal(11, gm.spAmt);
             Assert.Equal(1, gm.enemyWaveNum);
             Assert.Equal(120, gm.statHighestWave);
             play.Until(() => gm.enemyWaveNum == 2);

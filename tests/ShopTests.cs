@@ -96,7 +96,7 @@ public class ShopTests
             Stores.WebStore.ApproveNextPurchase();
             play.Do("click HeroSkinsPanel.epicButtonKong");
             Assert.True(Play.gm.iapEpicSkins && Play.gm.settingsEpicSkins);
-            Assert.Contains("(button disabled)", play.Do("click ButtonHeaderMenu#6\nclick InitSettingsPanel.cloudSaveButton"));
+            Assert.Contains("(button disabled)", play.Do("click HeroSkinsPanel.clickedExitButton\nclick ButtonHeaderMenu#6\nclick InitSettingsPanel.cloudSaveButton"));
         }
     }
 

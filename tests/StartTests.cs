@@ -51,6 +51,14 @@ public class StartTests
             Assert.Equal(0, Play.gm.gemsAmt);
             Assert.False(Play.gm.settingsEpicSkins || TheUnderground.Instance.loadingMiniGame);
             Assert.Equal("Nobody", Play.gm.commName);
+
+            // An open popup's black background lies over the rest: the other mini-game's button too.
+            Assert.Contains("(button hidden)", play.Do("click TheUnderground.clickedUIButton\nclick PirateRaid.clickedUIButton"));
+            Assert.False(PirateRaid.Instance.pregamePanel.activeSelf);
+            // The skins panel lies over the shop.
+            Play.gm.gemsAmt = 1500;
+            Assert.Contains("(button hidden)", play.Do("click UIManager.closeBlackBg\nclick ButtonHeaderMenu#5\nclick IAPPanelPremiums.clickedPreviewButton\nclick IAPPanelResources.clicked5kGoldButton"));
+            Assert.Equal(1500, Play.gm.gemsAmt);
         }
     }
 }
