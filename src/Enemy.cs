@@ -46,6 +46,7 @@ public class Enemy : MonoBehaviour
             maxHp = GameManager.Instance.getActEnemyHp(isBoss);
         }
         currHp = maxHp;
+        EnemyOverviewMenu.Instance.updAggHp();
 
         GameObject bar = UIManager.Instance.getPoolObject(UIManager.Instance.poolEnemyHealthBars);
         if (bar != null)

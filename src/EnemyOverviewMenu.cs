@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -32,9 +33,10 @@ public class EnemyOverviewMenu : MonoBehaviour
     }
 
     private double savedMaxHp;
+    // A foe came (Enemy.Awake): the live HP of the wave's foes is the bar's new total.
     public void updAggHp()
     {
-        
+        savedMaxHp = EnemyManager.Instance.enemyList.Sum(enemy => enemy.currHp);
     }
 
     public void clickedFarmButton()
@@ -52,6 +54,8 @@ public class EnemyOverviewMenu : MonoBehaviour
     void Update()
     {
         farmCheck.SetActive(GameManager.Instance.isFarmingWave);
+        // The wave's foes' live HP against their total when they came.
+        hpSlider.value = savedMaxHp > 0 ? (float)(EnemyManager.Instance.enemyList.Sum(enemy => enemy.currHp) / savedMaxHp) : 0;
         if (TheUnderground.Instance.playingMiniGame)
         {
             waveNum.text = "Wave " + TheUnderground.Instance.onWaveNum;

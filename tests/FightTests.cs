@@ -25,12 +25,20 @@ public class FightTests
             Assert.Contains("waveDesc: \"BOSS\"", o);
             // 100 times wave 10's growth of 10.
             Assert.Contains("hpText: \"1.00K\"", o);
+            Assert.Contains("hpSlider: slider 1", o);
             Assert.Equal(Play.gm.getActEnemyHp(true), em.enemyList[0].maxHp);
+            // The overview's bar falls as the boss loses HP.
+            Enemy boss = em.enemyList[0];
+            play.Until(() => boss.currHp < boss.maxHp);
+            play.Do("wait 0.02");
+            Assert.Equal(boss.currHp / boss.maxHp, EnemyOverviewMenu.Instance.hpSlider.value, 3);
 
             play.Until(() => Play.gm.enemyWaveNum == 11 && em.enemyList.Count == 10);
             Assert.DoesNotContain(em.enemyList, e => e.isBoss);
             Assert.Equal(11, Play.gm.statHighestWave);
-            Assert.Contains("waveDesc: \"10/10\"", play.Do("show EnemyOverviewMenu"));
+            o = play.Do("show EnemyOverviewMenu");
+            Assert.Contains("waveDesc: \"10/10\"", o);
+            Assert.Contains("hpSlider: slider 1", o);
         }
     }
 
