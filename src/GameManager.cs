@@ -100,6 +100,17 @@ public class GameManager : MonoBehaviour
 		MusicManager.Instance.playMusic();
 		showMap();
 		restartWave();
+		StartCoroutine(checkMiniGames());
+	}
+
+	// The mini-games' buttons show N/A, the wave needed, the time left or Play! as server time passes.
+	IEnumerator checkMiniGames()
+	{
+		while (true) {
+			TheUnderground.Instance.checkIfCanPlay();
+			PirateRaid.Instance.checkIfCanPlay();
+			yield return new WaitForSeconds(1);
+		}
 	}
 
 	void Update()

@@ -203,6 +203,21 @@ public class FightTests
     }
 
     [Fact]
+    public void TheMiniGameButtonsShowTheirStateFromTheStartAndCountDown()
+    {
+        using (Play play = new Play())
+        {
+            Assert.Equal("Wave 150\nReq", TheUnderground.Instance.uiButtonTimer.text);
+            Assert.Equal("Wave 500\nReq", PirateRaid.Instance.uiButtonTimer.text);
+            Play.gm.enemyWaveNum = Play.gm.statHighestWave = 501;
+            Play.gm.lastUndergroundTime = System.Convert.ToString(Play.gm.currServerTime.AddSeconds(30 - 10800));
+            Assert.Contains("uiButtonTimer: \"0h 0m\"", play.Do("wait 1\nshow TheUnderground"));
+            Assert.Contains("uiButtonTimer: \"Play!\"", play.Do("show PirateRaid"));
+            Assert.Contains("uiButtonTimer: \"Play!\"", play.Do("wait 30\nshow TheUnderground"));
+        }
+    }
+
+    [Fact]
     public void TheUndergroundFromTheButtonThroughPlayToTheEndPanel()
     {
         using (Play play = new Play())
