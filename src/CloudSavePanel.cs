@@ -56,7 +56,6 @@ public class CloudSavePanel : MonoBehaviour
         loggedInCredentialsText.text = "Email: " + LoginManager.Instance.playFabUsername + "\n" +
             "Password: " + LoginManager.Instance.playFabPassword;
         PlayerPrefs.SetString("Username", createUserInput.text);
-        PlayerPrefs.SetString("Password", createPassInput.text);
         PlayerPrefs.Save();
     }
 
@@ -100,7 +99,7 @@ public class CloudSavePanel : MonoBehaviour
     private void OnLoadAccSuccess(LoginResult result) {
         Debug.Log("logged into playfab");
         PlayerPrefs.SetString("Username", loadUserInput.text);
-        PlayerPrefs.SetString("Password", loadPassInput.text);
+        LoginManager.Instance.playFabPassword = loadPassInput.text;
         PlayerPrefs.SetString("LoadCloudAccount", "X");
         PlayerPrefs.Save();
         LoginManager.Instance.gameIsLoaded = false;

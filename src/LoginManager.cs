@@ -4,9 +4,9 @@ using PlayFab.ClientModels;
 using UnityEngine;
 
 /// <summary>
-/// Logs in to the game server at the start (with the device, or with the stored cloud account when
-/// CloudLoadManager asks for it), takes the server time and then starts the loading. Stays across
-/// scenes; the copy in a reloaded IntroScene removes itself.
+/// Logs in to the game server at the start (with the device, or with the cloud account just loaded
+/// when CloudLoadManager asks for it), takes the server time and then starts the loading. Stays
+/// across scenes; the copy in a reloaded IntroScene removes itself.
 /// </summary>
 public class LoginManager : MonoBehaviour
 {
@@ -19,6 +19,7 @@ public class LoginManager : MonoBehaviour
     public bool loggedInForCloudLoad;
     public string playFabID;
     public string playFabUsername;
+    // Kept in memory only: set when the account is created or loaded, never stored on the device.
     public string playFabPassword;
     public DateTime serverTime;
 
@@ -54,17 +55,14 @@ public class LoginManager : MonoBehaviour
     {
         isLoggedInCloud = false;
         loggedInForCloudLoad = false;
-        if (PlayerPrefs.GetString("Username") != string.Empty)
+        if (PlayerPrefs.GetString("LoadCloudAccount") == "X")
         {
-            // The cloud account stored on this device (created here, or loaded with the
-            // LoadCloudAccount flag, which also brings its save down) is the one it plays on.
+            // The cloud account just loaded in CloudSavePanel, whose save it brings down.
             LoginWithEmailAddressRequest request = new LoginWithEmailAddressRequest {
                 Email = PlayerPrefs.GetString("Username"),
-                Password = PlayerPrefs.GetString("Password")
+                Password = playFabPassword
             };
-            bool cloudLoad = PlayerPrefs.GetString("LoadCloudAccount") == "X";
-            PlayFabClientAPI.LoginWithEmailAddress(request, result => OnCloudLoginSuccess(result, cloudLoad),
-                error => { if (cloudLoad) OnNotConnected(error); else loginWithDevice(); });
+            PlayFabClientAPI.LoginWithEmailAddress(request, OnCloudLoginSuccess, OnNotConnected);
         }
         else
         {
@@ -89,13 +87,12 @@ public class LoginManager : MonoBehaviour
         return PlayerPrefs.GetString("DeviceId");
     }
 
-    private void OnCloudLoginSuccess(LoginResult result, bool cloudLoad)
+    // The device is linked to the loaded account, so each later start logs in to it with the device.
+    private void OnCloudLoginSuccess(LoginResult result)
     {
-        isLoggedInCloud = true;
-        loggedInForCloudLoad = cloudLoad;
-        playFabUsername = PlayerPrefs.GetString("Username");
-        playFabPassword = PlayerPrefs.GetString("Password");
-        OnLoggedIn(result);
+        loggedInForCloudLoad = true;
+        PlayFabClientAPI.LinkCustomID(new LinkCustomIDRequest { CustomId = getDeviceId(), ForceLink = true },
+            linked => OnLoggedIn(result), OnNotConnected);
     }
 
     private void OnLoggedIn(LoginResult result)
@@ -103,6 +100,9 @@ public class LoginManager : MonoBehaviour
         Debug.Log("logged into playfab");
         playFabID = result.PlayFabId;
         isConnectedPlayfab = true;
+        // The cloud account created or loaded on this device is the one the device logs in to.
+        playFabUsername = PlayerPrefs.GetString("Username");
+        isLoggedInCloud = playFabUsername != string.Empty;
         PlayFabClientAPI.GetTime(new GetTimeRequest(), OnGetTimeSuccess, OnNotConnected);
     }
 

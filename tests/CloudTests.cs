@@ -7,6 +7,7 @@ using Xunit;
 public class CloudTests
 {
     const string Accounts = "playfab-accounts.txt";
+    const string Prefs = "playerprefs.txt";
     // The settings tab's cloud-save button opens the panel.
     const string Open = "click ButtonHeaderMenu#6\nclick InitSettingsPanel.cloudSaveButton\n";
 
@@ -47,6 +48,8 @@ public class CloudTests
             play.Restart();
             Assert.True(LoginManager.Instance.isLoggedInCloud);
             Assert.Contains("loggedInPanel: shown", play.Do(Open + "show CloudSavePanel"));
+            // The password is never stored on the device.
+            Assert.DoesNotContain("secret1", File.ReadAllText(Path.Combine(play.dir, Prefs)));
         }
     }
 
@@ -77,11 +80,12 @@ public class CloudTests
     [Fact]
     public void ACloudAccountIsLoadedOnAnotherDevice()
     {
-        string dir;
+        string dir, id;
         int wave;
         using (Play play = new Play())
         {
             create(play, "rex@mail.com", "secret1");
+            id = LoginManager.Instance.playFabID;
             play.Do("click UIManager.closeBlackBg\nclick CommanderMenu.clickedThis\ntype CommUpdateMenu.commNameField Rex\nclick CommUpdateMenu.clickedExitButton");
             play.Until(() => Play.gm.enemyWaveNum >= 3);
             wave = Play.gm.enemyWaveNum;
@@ -97,10 +101,13 @@ public class CloudTests
             Assert.True(LoginManager.Instance.isLoggedInCloud);
             Assert.Contains("Email: rex@mail.com", other.Do(Open + "show CloudSavePanel"));
 
-            // The next start on that device logs in with the device and keeps the loaded game.
+            // The next start on that device logs in to the loaded account with the device, which
+            // the load linked to it, and keeps the loaded game; the password is not stored.
             other.Restart();
             Assert.Equal(wave, Play.gm.enemyWaveNum);
             Assert.True(LoginManager.Instance.isLoggedInCloud);
+            Assert.Equal(id, LoginManager.Instance.playFabID);
+            Assert.DoesNotContain("secret1", File.ReadAllText(Path.Combine(other.dir, Prefs)));
         }
     }
 

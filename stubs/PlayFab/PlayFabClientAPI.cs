@@ -42,7 +42,9 @@ namespace PlayFab
     {
         class Account
         {
-            public string Id, CustomId, Email, Password, Username, DisplayName, AvatarUrl;
+            public string Id, Email, Password, Username, DisplayName, AvatarUrl;
+            // The custom IDs (one a device) that log in to this account.
+            public List<string> CustomIds = new List<string>();
             public Dictionary<string, string> Data = new Dictionary<string, string>();
         }
 
@@ -109,7 +111,7 @@ namespace PlayFab
             if (offline(onError))
                 return;
             List<Account> accounts = load();
-            Account acc = accounts.Find(a => a.CustomId == request.CustomId);
+            Account acc = accounts.Find(a => a.CustomIds.Contains(request.CustomId));
             if (acc == null)
             {
                 if (!request.CreateAccount)
@@ -117,7 +119,7 @@ namespace PlayFab
                     fail(onError, PlayFabErrorCode.AccountNotFound, "User not found");
                     return;
                 }
-                acc = new Account { Id = Guid.NewGuid().ToString("N").Substring(0, 16).ToUpperInvariant(), CustomId = request.CustomId };
+                acc = new Account { Id = Guid.NewGuid().ToString("N").Substring(0, 16).ToUpperInvariant(), CustomIds = { request.CustomId } };
                 accounts.Add(acc);
                 save(accounts);
             }
@@ -154,6 +156,24 @@ namespace PlayFab
                     acc.Username = request.Username;
                     save(accounts);
                     onSuccess(new AddUsernamePasswordResult { Username = request.Username });
+                }
+            });
+        }
+
+        // Links a custom ID to the logged-in account; with ForceLink it is taken from the account
+        // that held it.
+        public static void LinkCustomID(LinkCustomIDRequest request, Action<LinkCustomIDResult> onSuccess, Action<PlayFabError> onError)
+        {
+            signedIn(onError, (accounts, acc) => {
+                Account holder = accounts.Find(a => a.CustomIds.Contains(request.CustomId));
+                if (holder != null && holder != acc && !request.ForceLink)
+                    fail(onError, PlayFabErrorCode.AccountAlreadyLinked, "This custom ID is linked to another account");
+                else
+                {
+                    holder?.CustomIds.Remove(request.CustomId);
+                    acc.CustomIds.Add(request.CustomId);
+                    save(accounts);
+                    onSuccess(new LinkCustomIDResult());
                 }
             });
         }
@@ -226,6 +246,14 @@ namespace PlayFab.ClientModels
     {
         public string Username;
     }
+
+    public class LinkCustomIDRequest
+    {
+        public string CustomId;
+        public bool ForceLink;
+    }
+
+    public class LinkCustomIDResult { }
 
     public class GetTimeRequest { }
 
