@@ -234,9 +234,11 @@ public class StatsTable : MonoBehaviour {
 			amt = 1;
 		}
 
-		// The badge multiplier is applied after the branch, so it scales every row. Rows left at 0
-		// stay 0. For example, commBonus 20 and badge6Lvl 2 give 1.2 × 1.5 = 1.8.
-		amt *= (1 + (GameManager.Instance.badge6Lvl * 0.25f));
+		// The badge multiplier is applied after the branch, to every row but the neutral 2, 12 and
+		// 14. Rows left at 0 stay 0. For example, commBonus 20 and badge6Lvl 2 give 1.2 × 1.5 = 1.8.
+		if (rowNum != 2 && rowNum != 12 && rowNum != 14) {
+			amt *= (1 + (GameManager.Instance.badge6Lvl * 0.25f));
+		}
 
 		return amt;
 	}

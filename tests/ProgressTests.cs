@@ -174,6 +174,13 @@ public class ProgressTests
             Assert.True(Object.FindObjectsOfType<StatsTable>()[0].gameObject.activeInHierarchy);
             Assert.Contains("listStatsCells[0]: \"\" | \"-\" | \"+20%\"", shown);
             Assert.Equal("+300%", Cell(14, 7));
+
+            // Badge 6 raises the commander bonus, not the neutral Forge, Multi and Elements rows.
+            string[] neutral = { Cell(2, 8), Cell(12, 8), Cell(14, 8) };
+            gm.badge6Lvl = 2;
+            play.Do("click ButtonHeaderMenu#1\nclick ButtonHeaderMenu#4");
+            Assert.Equal("+80%", Cell(0, 2));
+            Assert.Equal(neutral, new[] { Cell(2, 8), Cell(12, 8), Cell(14, 8) });
         }
     }
 
