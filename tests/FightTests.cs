@@ -239,6 +239,8 @@ public class FightTests
 
             play.Until(() => em.enemyList.Count == 1);
             Assert.Equal(1, u.onWaveNum);
+            // The first foe is as strong as main wave 75 (74 steps for waveReq 150).
+            Assert.Equal(229400, em.enemyList[0].dps);
             Assert.Contains("waveDesc: \"Evil Monsters!\"", play.Do("show EnemyOverviewMenu"));
             Assert.Contains("(button hidden)", play.Do("click TheUnderground.clickedPlayButton"));
             play.Until(() => u.onWaveNum >= 3);
@@ -272,6 +274,8 @@ public class FightTests
             play.Until(() => p.playingMiniGame);
             Assert.True(p.mapDocks.activeSelf);
             play.Until(() => em.enemyList.Count == 5);
+            // The first pirate is as strong as main wave 250 (249 steps for waveReq 500).
+            Assert.Equal(2.723393671333984E+17, em.enemyList[0].dps);
             Assert.Contains("waveDesc: \"Pirates!\"", play.Do("show EnemyOverviewMenu"));
 
             play.Until(() => p.endgamePanel.activeSelf, 600);
