@@ -112,9 +112,9 @@ public class EnemyManager : MonoBehaviour
 
             // The roll runs 0.0 to 100.0 in steps of 0.1; each tech25 level adds 0.25 percent, so
             // level 4 gives 1 in 100.
-            float tempRand2 = UnityEngine.Random.Range(0, 1001) * 0.1f;
+            float tempEvilChestRoll = UnityEngine.Random.Range(0, 1001) * 0.1f;
             float tempEvilChestChance = GameManager.Instance.tech25Lvl * 0.25f;
-            if(tempRand2 < tempEvilChestChance)
+            if(tempEvilChestRoll < tempEvilChestChance)
             {
                 tempEnemy = evilChest;
                 tempEnemy.isEvilChest = true;

@@ -47,16 +47,16 @@ public class MinigamesTable : MonoBehaviour {
 
 			aura1Lvl.text = "x" + GameManager.Instance.auraDmgLvl.ToString ("n0");
 			// Each level adds 5%, so level 4 shows "+20%".
-			int a = GameManager.Instance.auraDmgLvl * 5;
-			aura1Amt.text = "+" + UIManager.Instance.convertNumberFormat (a.ToString ("0")) + "%";
+			int dmgPct = GameManager.Instance.auraDmgLvl * 5;
+			aura1Amt.text = "+" + UIManager.Instance.convertNumberFormat (dmgPct.ToString ("0")) + "%";
 
 			aura2Lvl.text = "x" + GameManager.Instance.auraHpLvl.ToString ("n0");
-			int b = GameManager.Instance.auraHpLvl * 5;
-			aura2Amt.text = "+" + UIManager.Instance.convertNumberFormat (b.ToString ("0")) + "%";
+			int hpPct = GameManager.Instance.auraHpLvl * 5;
+			aura2Amt.text = "+" + UIManager.Instance.convertNumberFormat (hpPct.ToString ("0")) + "%";
 
 			aura3Lvl.text = "x" + GameManager.Instance.auraGoldLvl.ToString ("n0");
-			int c = GameManager.Instance.auraGoldLvl * 5;
-			aura3Amt.text = "+" + UIManager.Instance.convertNumberFormat (c.ToString ("0")) + "%";
+			int goldPct = GameManager.Instance.auraGoldLvl * 5;
+			aura3Amt.text = "+" + UIManager.Instance.convertNumberFormat (goldPct.ToString ("0")) + "%";
 
 		}
 	}
@@ -70,30 +70,30 @@ public class MinigamesTable : MonoBehaviour {
 			noRunesPanel.SetActive (false);
 
 			rune1Lvl.text = "x" + GameManager.Instance.artifact1Lvl.ToString ("n0");
-			int a = GameManager.Instance.artifact1Lvl * 5;
-			int aa = GameManager.Instance.artifact1Lvl * 5;
-			rune1Amt.text = "+" + UIManager.Instance.convertNumberFormat (a.ToString ("0")) + "%";
-			rune1Amt2.text = "+" + UIManager.Instance.convertNumberFormat (aa.ToString ("0")) + "%";
+			int rune1Pct = GameManager.Instance.artifact1Lvl * 5;
+			int rune1Pct2 = GameManager.Instance.artifact1Lvl * 5;
+			rune1Amt.text = "+" + UIManager.Instance.convertNumberFormat (rune1Pct.ToString ("0")) + "%";
+			rune1Amt2.text = "+" + UIManager.Instance.convertNumberFormat (rune1Pct2.ToString ("0")) + "%";
 
 			rune2Lvl.text = "x" + GameManager.Instance.artifact2Lvl.ToString ("n0");
-			int b = GameManager.Instance.artifact2Lvl * 5;
+			int rune2Pct = GameManager.Instance.artifact2Lvl * 5;
 			// The second rune's two bonuses grow at different rates: level 3 shows "+15%" and
 			// "+6%".
-			int bb = GameManager.Instance.artifact2Lvl * 2;
-			rune2Amt.text = "+" + UIManager.Instance.convertNumberFormat (b.ToString ("0")) + "%";
-			rune2Amt2.text = "+" + UIManager.Instance.convertNumberFormat (bb.ToString ("0")) + "%";
+			int rune2Pct2 = GameManager.Instance.artifact2Lvl * 2;
+			rune2Amt.text = "+" + UIManager.Instance.convertNumberFormat (rune2Pct.ToString ("0")) + "%";
+			rune2Amt2.text = "+" + UIManager.Instance.convertNumberFormat (rune2Pct2.ToString ("0")) + "%";
 
 			rune3Lvl.text = "x" + GameManager.Instance.artifact3Lvl.ToString ("n0");
-			int c = GameManager.Instance.artifact3Lvl * 2;
-			float cc = GameManager.Instance.artifact3Lvl * 0.25f;
-			rune3Amt.text = "+" + UIManager.Instance.convertNumberFormat (c.ToString ("0")) + "%";
+			int rune3Pct = GameManager.Instance.artifact3Lvl * 2;
+			float rune3Pct2 = GameManager.Instance.artifact3Lvl * 0.25f;
+			rune3Amt.text = "+" + UIManager.Instance.convertNumberFormat (rune3Pct.ToString ("0")) + "%";
 			// Below 1000 the value is shown with two decimals, since steps of 0.25 would be lost
 			// as a whole number (level 3 gives 0.75, shown as "+0.75%"). From 1000 up it is
 			// rounded and passed to the shared number formatter.
-			if (cc < 1000) {
-				rune3Amt2.text = "+" + cc.ToString ("f2") + "%";
+			if (rune3Pct2 < 1000) {
+				rune3Amt2.text = "+" + rune3Pct2.ToString ("f2") + "%";
 			} else {
-				rune3Amt2.text = "+" + UIManager.Instance.convertNumberFormat(cc.ToString("0")) + "%";
+				rune3Amt2.text = "+" + UIManager.Instance.convertNumberFormat(rune3Pct2.ToString("0")) + "%";
 			}
 		}
 	}

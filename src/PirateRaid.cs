@@ -436,8 +436,8 @@ public class PirateRaid : MonoBehaviour
             if (newActiveHeroesList.Count > 0)
             {
                 // The int overload excludes the upper bound, so the index is always valid.
-                int randomHero = UnityEngine.Random.Range(0, newActiveHeroesList.Count);
-                Hero newActiveHero = newActiveHeroesList[randomHero];
+                int randomIndex = UnityEngine.Random.Range(0, newActiveHeroesList.Count);
+                Hero newActiveHero = newActiveHeroesList[randomIndex];
 
                 int count = GameManager.Instance.activeHeroes.Count;
                 // activeHeroes was emptied above, so count is the slot index from 0 to 4.

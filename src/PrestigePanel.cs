@@ -43,8 +43,8 @@ public class PrestigePanel : MonoBehaviour
             earlyPrestigeButton.SetActive(true);
         }
 
-        double expand = GameManager.Instance.getPrestigeGems(GameManager.Instance.enemyWaveNum);
-        bpAmtText.text = "+" + UIManager.Instance.convertNumberFormat(expand.ToString("0")) + " blueprints";
+        double bpAmt = GameManager.Instance.getPrestigeGems(GameManager.Instance.enemyWaveNum);
+        bpAmtText.text = "+" + UIManager.Instance.convertNumberFormat(bpAmt.ToString("0")) + " blueprints";
 
         //Skillpoint count
         int spamt = GameManager.Instance.getPrestigeSkillpointAmt(GameManager.Instance.enemyWaveNum - 1);

@@ -21,7 +21,7 @@ public class SettingsManager : MonoBehaviour
     public GameObject musicCheck;
 
     // MEMORY
-    private bool savedSetting2xSpeed, savedRareSkins, savedEpicSkins;
+    private bool savedIap2xSpeed, savedRareSkins, savedEpicSkins;
 
     // Use this for initialization
     void Start()
@@ -171,7 +171,7 @@ public class SettingsManager : MonoBehaviour
         }
 
         // MEMORY
-        savedSetting2xSpeed = GameManager.Instance.iap2xGameSpeed;
+        savedIap2xSpeed = GameManager.Instance.iap2xGameSpeed;
         // These snapshots let Update notice a purchase finishing after the panel was drawn, since
         // purchases can complete asynchronously.
         savedRareSkins = GameManager.Instance.iapRareSkins;
@@ -363,7 +363,7 @@ public class SettingsManager : MonoBehaviour
     {
         // Only the purchase flags are polled; plain settings changed elsewhere show up only on the
         // next click or reopen.
-        if (savedSetting2xSpeed != GameManager.Instance.iap2xGameSpeed || savedRareSkins != GameManager.Instance.iapRareSkins || savedEpicSkins != GameManager.Instance.iapEpicSkins)
+        if (savedIap2xSpeed != GameManager.Instance.iap2xGameSpeed || savedRareSkins != GameManager.Instance.iapRareSkins || savedEpicSkins != GameManager.Instance.iapEpicSkins)
         {
             updateTable();
         }

@@ -56,9 +56,9 @@ public class SkillFireCoat : MonoBehaviour
                             dmgPercent = 0.015f;
                         }
 
-                        double selfDmg = thisEnemy.maxHp * dmgPercent;
-                        selfDmg = Math.Round(selfDmg, 0);
-                        thisEnemy.takeDamage(selfDmg, thisHero);
+                        double tickDmg = thisEnemy.maxHp * dmgPercent;
+                        tickDmg = Math.Round(tickDmg, 0);
+                        thisEnemy.takeDamage(tickDmg, thisHero);
                     }
                 }
             }

@@ -376,19 +376,19 @@ public class TechManager : MonoBehaviour {
 
 		// Whole values are shown without decimals and fractional ones with two, so 5 shows as "5"
 		// and 2.5 as "2.50".
-		string s = selectedTech.stat1Amt.ToString("f2");
+		string displayStr = selectedTech.stat1Amt.ToString("f2");
 		if (selectedTech.stat1Amt % 1 == 0) {
-			s = selectedTech.stat1Amt.ToString("n0");
+			displayStr = selectedTech.stat1Amt.ToString("n0");
 		}
 
 		// Tech 30 scales by hero tier, so it gets a fixed text instead of the single stat1
 		// percentage.
 		if (selectedTech.techId != 30) {
-			selUpgStat1.text = selectedTech.stat1PlusMinus + s + "% " + selectedTech.stat1Desc;
+			selUpgStat1.text = selectedTech.stat1PlusMinus + displayStr + "% " + selectedTech.stat1Desc;
 		} else {
-			int minPercVal = 99;
-			int maxPercVal = 9;
-			selUpgStat1.text = "+DPS/HP scaled by hero tier\n(t1: +" + minPercVal + "%  /  t30: +" + maxPercVal + "%)";
+			int t1PctBonus = 99;
+			int t30PctBonus = 9;
+			selUpgStat1.text = "+DPS/HP scaled by hero tier\n(t1: +" + t1PctBonus + "%  /  t30: +" + t30PctBonus + "%)";
 		}
 
 		int thisAmt = 0;

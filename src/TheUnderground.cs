@@ -364,12 +364,12 @@ public class TheUnderground : MonoBehaviour
 
         // The wave in progress when the run ended is not counted. A run ending on wave 11 gives 10
         // kills and 10 * 30 = 300 commander exp.
-        int goldEarned = onWaveNum - 1;
+        int kills = onWaveNum - 1;
 
-        endgameKills.text = goldEarned.ToString("0");
+        endgameKills.text = kills.ToString("0");
         endgameCommIcon.sprite = UIManager.Instance.commIcons[GameManager.Instance.commIcon];
 
-        int commExpEarned = goldEarned * 30;
+        int commExpEarned = kills * 30;
         GameManager.Instance.addNewCommExp(commExpEarned);
         endgameCommExp.text = "+" + commExpEarned.ToString("0") + " exp";
 
@@ -486,33 +486,33 @@ public class TheUnderground : MonoBehaviour
             {
                 // Picks without replacement: the chosen hero is removed from the pool below, so no
                 // hero appears twice.
-                int z = UnityEngine.Random.Range(0, newActiveHeroesList.Count);
-                Hero hero = newActiveHeroesList[z];
+                int randomIndex = UnityEngine.Random.Range(0, newActiveHeroesList.Count);
+                Hero hero = newActiveHeroesList[randomIndex];
 
                 // The current squad size picks the slot: front centre, then two back, then two
                 // front.
-                int active = GameManager.Instance.activeHeroes.Count;
-                if (active == 0)
+                int count = GameManager.Instance.activeHeroes.Count;
+                if (count == 0)
                 {
                     hero.gameObject.transform.position = new Vector3(0, 3.5f);
                 }
 
-                if (active == 1)
+                if (count == 1)
                 {
                     hero.gameObject.transform.position = new Vector3(-1.5f, 5);
                 }
 
-                if (active == 2)
+                if (count == 2)
                 {
                     hero.gameObject.transform.position = new Vector3(1.5f, 5);
                 }
 
-                if (active == 3)
+                if (count == 3)
                 {
                     hero.gameObject.transform.position = new Vector3(-1.5f, 2);
                 }
 
-                if (active == 4)
+                if (count == 4)
                 {
                     hero.gameObject.transform.position = new Vector3(1.5f, 2);
                 }
