@@ -218,7 +218,7 @@ public class GameManager : MonoBehaviour
 		double gold = getGrowth(atHighestWave ? statHighestWave : enemyWaveNum) * (isBoss ? 10 : 1);
 		gold *= (1 + commBonus * 0.01) * (1 + badge6Lvl * 0.25) * (1 + tech16Lvl * 0.25)
 			* (1 + AcademiaManager.Instance.listAcademia[3].totalBonus * 0.01) * (1 + treeAll3Lvl * 0.25) * (1 + auraGoldLvl * 0.05)
-			* iap3xComboBonus * (double)iap3xGoldBonus;
+			* iap3xComboBonus * iap3xGoldBonus;
 		return gold * (1 + badge7Lvl * 2.5) * (1 + artifact2Lvl * 0.05);
 	}
 

@@ -55,12 +55,12 @@ public class GoldChest : MonoBehaviour
 		if(spawnCounter >= 2.5f){
     		//popup gold text
     		if(GameManager.Instance.settingsCombatTexts){
-                GameObject newClicker = UIManager.Instance.getPoolObject(UIManager.Instance.poolGoldText);
+                GameObject newObj = UIManager.Instance.getPoolObject(UIManager.Instance.poolGoldText);
                    
-                if(newClicker != null){
-                    UtilityMethods.MoveUiElementToWorldPosition(newClicker.GetComponent<RectTransform>(), transform.position);
+                if(newObj != null){
+                    UtilityMethods.MoveUiElementToWorldPosition(newObj.GetComponent<RectTransform>(), transform.position);
                     
-                    Text poolText = newClicker.GetComponent<Text>();
+                    Text poolText = newObj.GetComponent<Text>();
 				
                     poolText.color = UIManager.colorYellow;
                     
@@ -74,24 +74,24 @@ public class GoldChest : MonoBehaviour
                     // "+13".
                     poolText.text = "+" + UIManager.Instance.convertNumberFormat(coinAmt.ToString("0"));
                 
-                    newClicker.SetActive(true);
+                    newObj.SetActive(true);
                 }
             }
 		
 			GameManager.Instance.goldAmt += coinAmt;
 		
-			// Achievement 16 counts total gold collected from chests.
+			// Achievement 16 counts total gold collected.
 			AchievementManager.Instance.listAch[16].currAmt += coinAmt;
 			AchievementManager.Instance.checkIfAchComplete(16);
 			
 			if(GameManager.Instance.settingsParticleEffects){
-                GameObject newClicker = UIManager.Instance.getPoolObject(UIManager.Instance.poolChestDropParticles);
+                GameObject newObj = UIManager.Instance.getPoolObject(UIManager.Instance.poolChestDropParticles);
         
-                if(newClicker != null){
-                    newClicker.transform.position = transform.position;
+                if(newObj != null){
+                    newObj.transform.position = transform.position;
 
-                    ParticleSystem psComponent = (ParticleSystem) newClicker.GetComponent<ParticleSystem>();
-                    newClicker.SetActive(true);
+                    ParticleSystem psComponent = newObj.GetComponent<ParticleSystem>();
+                    newObj.SetActive(true);
                     psComponent.Play();
                 }
 			}

@@ -282,7 +282,7 @@ public class IAPPanelResources : MonoBehaviour {
         double goldDrop = GameManager.Instance.getActGoldDrop(false, true) * numKills;
         // The chest chance is a percent. For example, 5000 kills at 3% gives 150 chests; any
         // fraction is dropped.
-        float numChests = (float)numKills * ((float)GameManager.Instance.getChestChance(true) * 0.01f);
+        float numChests = (float)numKills * (GameManager.Instance.getChestChance(true) * 0.01f);
         int newNumChests = (int)numChests;
         double chestGold = GameManager.Instance.getActChestGold(false, true) * (double)newNumChests;
 
@@ -290,8 +290,8 @@ public class IAPPanelResources : MonoBehaviour {
         // then times 5 makes 250 extra chests.
         float well = (float)numKills * ((float)GameManager.Instance.tech25Lvl * 0.25f * 0.01f);
         // The cast to int happens before the multiply by 5, so the fraction is dropped first.
-        int totalGoldWell = (int)well * 5;
-        double wellChestGold = GameManager.Instance.getActChestGold(false, true) * (double)totalGoldWell;
+        int wellChests = (int)well * 5;
+        double wellChestGold = GameManager.Instance.getActChestGold(false, true) * (double)wellChests;
 
         double totalGold = goldDrop + chestGold + wellChestGold;
 

@@ -34,9 +34,9 @@ public class SkillTreeSkill : MonoBehaviour {
         
         // Expects child 0 to hold the icon Image and child 1 the level panel whose first child is
         // the level Text.
-        levelPanel = this.gameObject.transform.GetChild(1).gameObject;
+        levelPanel = transform.GetChild(1).gameObject;
         levelText = levelPanel.transform.GetChild(0).gameObject.GetComponent<Text>();
-        iconSprite = this.gameObject.transform.GetChild(0).gameObject.GetComponent<Image>().sprite;
+        iconSprite = transform.GetChild(0).gameObject.GetComponent<Image>().sprite;
 
         updateSkill();
     }

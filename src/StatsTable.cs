@@ -384,7 +384,7 @@ public class StatsTable : MonoBehaviour {
 		} else if (rowNum == 10) {
 			// The raw level is shown directly as percent, so level 7 is "+7%" and is summed
 			// unscaled in the totals.
-			amt = (float)GameManager.Instance.tech9Lvl;
+			amt = GameManager.Instance.tech9Lvl;
 		} else if (rowNum == 11) {
 			amt = 1 + (GameManager.Instance.tech16Lvl * 0.25f);
 		} else if (rowNum == 12) {
@@ -841,7 +841,7 @@ public class StatsTable : MonoBehaviour {
 		} else if (rowNum == 13) {
 			amt = 0;
 		} else if (rowNum == 14) {
-			amt = ((double)GameManager.Instance.iap3xComboBonus * (double)GameManager.Instance.iap3xBlueprintBonusDouble);
+			amt = (GameManager.Instance.iap3xComboBonus * GameManager.Instance.iap3xBlueprintBonusDouble);
 		}
 
 		return amt;

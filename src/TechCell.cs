@@ -106,9 +106,9 @@ public class TechCell : MonoBehaviour
 		// initialCost. Example: initialCost 100, costMult 1.5, level 3 gives 100 * 1.5 * 1.5 =
 		// 225, and badge 12 at level 2 cuts 6%, about 211.5, rounded to 212.
 		if (currLevel < maxLevel) {
-			actualCost = this.initialCost;
+			actualCost = initialCost;
 			for (int costCalc = 1; costCalc < currLevel; costCalc++ )
-				actualCost *= this.costMult;
+				actualCost *= costMult;
 
 			//subtract cost reduction provided by badge 12
 			actualCost *= (1-GameManager.Instance.badge12Lvl*0.03f);
